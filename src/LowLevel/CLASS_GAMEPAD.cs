@@ -1,0 +1,529 @@
+using Microsoft.Xna.Framework;
+
+namespace LowLevel
+{
+	/// <summary>
+	/// Game component that folds keyboard and controller input into one edge-detected state per
+	/// logical button. Until a player is chosen it only watches Start and Back on all four
+	/// controllers; afterwards it reads just the chosen controller plus the keyboard.
+	/// </summary>
+	public class CLASS_GAMEPAD : GameComponent
+	{
+		/// <summary>
+		/// Singleton instance, set by the constructor; other classes reach the component only
+		/// through this field.
+		/// </summary>
+		public static CLASS_GAMEPAD m_gpad;
+		
+		/// <summary>
+		/// Indexed by (int)PAD, so the PAD enum must stay within the 18 slots allocated below.
+		/// </summary>
+		public GAMEPAD_STATE[] m_gpadButtons;
+		/// <summary>
+		/// Frames held per button: -1 while up, 0 on the first pressed frame, then +1 each frame,
+		/// so after 30 held frames the value is 29.
+		/// </summary>
+		public int[] m_gpadButtonsPressedTimer;
+		public bool m_gpadConnected;
+		private bool m_gpadPlayerIndexSelected;
+		public PlayerIndex m_gpadPlayerIndex;
+		/// <summary>
+		/// One flag per PlayerIndex, filled only while no player is selected.
+		/// </summary>
+		private bool[] m_gpadBoutonStart;
+		private bool[] m_gpadBoutonBack;
+		
+		/// <summary>
+		/// Private so instances come only from Ark_GpadInit; the component is not added here.
+		/// </summary>
+		private CLASS_GAMEPAD(Game game) : base(game)
+		{
+			m_gpad = this;
+			
+			m_gpadButtons = new GAMEPAD_STATE[18];
+			m_gpadButtonsPressedTimer = new int[18];
+			
+			m_gpadBoutonStart = new bool[4];
+			m_gpadBoutonBack = new bool[4];
+		}
+		
+		public static void Ark_GpadInit(Game _game)
+		{
+			m_gpad = new CLASS_GAMEPAD(_game);
+		}
+		
+		public override void Initialize()
+		{
+			// Starting every button at UP with timer -1 makes the first frame a key is held report
+			// PUSH with timer 0.
+			for(short _i = 0 ; _i < 18 ; _i++)
+			{
+				m_gpadButtons[_i] = GAMEPAD_STATE.UP;
+				m_gpadButtonsPressedTimer[_i] = -1;
+			}
+			
+			m_gpadPlayerIndexSelected = false;
+			
+			for(int _i = 0 ; _i < 4 ; _i++)
+			{
+				m_gpadBoutonStart[_i] = false;
+				m_gpadBoutonBack[_i] = false;
+			}
+			
+			base.Initialize();
+		}
+		
+		/// <summary>
+		/// Once a Start press is seen the selection latches true and stays set until Initialize
+		/// runs again. If several controllers hold Start on the same frame, the highest index wins
+		/// because later iterations overwrite.
+		/// </summary>
+		public bool SelectPlayer()
+		{
+			for(int _i = 0 ; _i < 4 ; _i++)
+			{
+				if(m_gpadBoutonStart[_i])
+				{
+					m_gpadPlayerIndexSelected = true;
+					m_gpadPlayerIndex = (PlayerIndex)_i;
+				}
+			}
+			return(m_gpadPlayerIndexSelected);
+		}
+		
+		/// <summary>
+		/// True when Back, or Escape mapped onto player one, is held on any controller. Flags are
+		/// refreshed only in the pre-selection branch, so after selection this keeps returning the
+		/// last value sampled.
+		/// </summary>
+		public bool PressBack()
+		{
+			bool _pressed=false;
+			
+			for(int _i = 0 ; _i < 4 ; _i++)
+			{
+				if(m_gpadBoutonBack[_i]) _pressed = true;
+			}
+			
+			return(_pressed);
+		}
+		
+		public override void Update(GameTime gameTime)
+		{
+			Microsoft.Xna.Framework.Input.KeyboardState _keyboardState = Microsoft.Xna.Framework.Input.Keyboard.GetState();
+			// Before selection m_gpadPlayerIndex still holds its default (PlayerIndex.One); this
+			// read is replaced per controller in the else branch.
+			Microsoft.Xna.Framework.Input.GamePadState _pad = Microsoft.Xna.Framework.Input.GamePad.GetState(m_gpadPlayerIndex);
+			
+			// Every block below follows the same rule: UP becomes PUSH for exactly one frame, then
+			// DOWN while held, and release resets to UP with timer -1. Keyboard keys, D-pad and
+			// stick are ORed, so any source keeps the button held.
+			if(m_gpadPlayerIndexSelected)
+			{
+				/******************
+				* Touche de gauche
+				******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left) ||
+				(_pad.ThumbSticks.Left.X < -0.5f) ||
+				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadLeft)))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_LEFT] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.PUSH;
+					else
+						m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFT]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFT] = -1;
+				}
+				
+				/*******************
+				* Touche de droite
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right) ||
+				(_pad.ThumbSticks.Left.X > 0.5f) ||
+				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadRight)))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_RIGHT] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.PUSH;
+					else
+						m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHT]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHT] = -1;
+				}
+				
+				/*****************
+				* Touche du haut
+				*****************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Up) ||
+				(_pad.ThumbSticks.Left.Y > 0.5f) ||
+				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadUp)))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_UP] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.PUSH;
+					else
+						m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_UP]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_UP] = -1;
+				}
+				
+				/********************
+				* Touche du bas
+				********************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Down) ||
+				(_pad.ThumbSticks.Left.Y < -0.5f) ||
+				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadDown)))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_DOWN] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.PUSH;
+					else
+						m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_DOWN]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_DOWN] = -1;
+				}
+				
+				/*********************
+				* Stick droit vers
+				* la gauche
+				*********************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad4) ||
+				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.S) ||
+				(_pad.ThumbSticks.Right.X < -0.5f))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_CAMERALEFT] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERALEFT]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERALEFT] = -1;
+				}
+				
+				/*********************
+				* Stick droit vers
+				* la droite
+				*********************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad6) ||
+				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.F) ||
+				(_pad.ThumbSticks.Right.X > 0.5f))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERARIGHT]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERARIGHT] = -1;
+				}
+				
+				/******************
+				* Stick droit vers
+				* le haut
+				******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad8) ||
+				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.E) ||
+				(_pad.ThumbSticks.Right.Y > 0.5f))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_VIEWALL] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWALL]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWALL] = -1;
+				}
+				
+				/******************
+				* Stick droit vers
+				* le bas
+				******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad2) ||
+				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.D) ||
+				(_pad.ThumbSticks.Right.Y < -0.5f))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_VIEWCENTER] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWCENTER]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWCENTER] = -1;
+				}
+				
+				/***********************
+				* Touche A
+				***********************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.A) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.A))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_A] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_A]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_A] = -1;
+				}
+				
+				/*****************************
+				* Touche B
+				*****************************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.B) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.B))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_B] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_B]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_B] = -1;
+				}
+				
+				/*******************
+				* Touche X
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.X) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.X))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_X] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_X]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_X] = -1;
+				}
+				
+				/*******************
+				* Touche Y
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Y) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Y))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_Y] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_Y]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_Y] = -1;
+				}
+				
+				/*******************
+				* Gâchettes et
+				* boutons de tranche
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftTrigger) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightTrigger))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_SHOULDERS] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_SHOULDERS]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_SHOULDERS] = -1;
+				}
+				
+				/*******************
+				* Bouton de tranche
+				* gauche
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageUp) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFTSHOULDER]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFTSHOULDER] = -1;
+				}
+				
+				/*******************
+				* Bouton de tranche
+				* droit
+				*******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHTSHOULDER]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHTSHOULDER] = -1;
+				}
+				
+				/******************
+				* Touche de start
+				******************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Space) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Start))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_START] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_START]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_START] = -1;
+				}
+				
+				/*****************
+				* Touche de pause
+				*****************/
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Escape) ||
+				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Back))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_PAUSE] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_PAUSE]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_PAUSE] = -1;
+				}
+				
+				/*********************************
+				* Big Button
+				*********************************/
+				if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.BigButton))
+				{
+					if(m_gpadButtons[(int)PAD.PAD_BIGBUTTON] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.PUSH;
+					else
+					   m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.DOWN;
+					
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_BIGBUTTON]++;
+				}
+				else
+				{
+					m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)PAD.PAD_BIGBUTTON] = -1;
+				}
+				
+				// Refreshed only after selection; before that it keeps its last value.
+				m_gpadConnected = _pad.IsConnected;
+			}
+			else
+			{
+				Microsoft.Xna.Framework.Input.GamePadCapabilities _gamePadCapabilities;
+				
+				for(int _i = 0 ; _i < 4 ; _i++)
+				{
+					_gamePadCapabilities = Microsoft.Xna.Framework.Input.GamePad.GetCapabilities((PlayerIndex)_i);
+					
+					// Guitar-type controllers are excluded from taking control: their Start/Back
+					// flags are forced false.
+					if((_gamePadCapabilities.GamePadType == Microsoft.Xna.Framework.Input.GamePadType.Guitar) ||
+					(_gamePadCapabilities.GamePadType == Microsoft.Xna.Framework.Input.GamePadType.AlternateGuitar))
+					{
+						m_gpadBoutonStart[_i] = false;
+						m_gpadBoutonBack[_i] = false;
+					}
+					else
+					{
+						_pad = Microsoft.Xna.Framework.Input.GamePad.GetState((PlayerIndex)_i);
+						
+						if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Start))
+							m_gpadBoutonStart[_i] = true;
+						else
+							m_gpadBoutonStart[_i] = false;
+						
+						if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Back))
+							m_gpadBoutonBack[_i] = true;
+						else
+							m_gpadBoutonBack[_i] = false;
+					}
+				}
+				
+				// Space and Escape stand in for Start and Back on player one, so keyboard play
+				// selects PlayerIndex.One.
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Space))
+					m_gpadBoutonStart[(int)PlayerIndex.One] = true;
+				
+				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Escape))
+					m_gpadBoutonBack[(int)PlayerIndex.One] = true;
+			}
+			
+			base.Update(gameTime);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Puzzle.Congratz
+{
+	/// <summary>
+	/// Congratulations screen states.
+	/// </summary>
+	internal enum PUCZ_STATE
+	{
+		SELECTION,
+		FADE
+	}
+}

@@ -1,0 +1,44 @@
+namespace Puzzle
+{
+	/// <summary>
+	/// The values are not in sequence and are used as identifiers elsewhere; they cannot be
+	/// renumbered freely.
+	/// </summary>
+	enum PU_GENERATOR
+	{
+		BRIQUE_N_DISP = 0,
+		BRIQUE_B_SILVER_DISP = 6,
+		BRIQUE_B_GOLD_DISP = 4,
+		BRIQUE_B_DIAMOND_DISP = 37,
+		BRIQUE_B_TREASURE_DISP = 38,
+
+		INTRO_3_2_1 = 25,
+
+		COMMENT_NICE_MOVE = 9,
+		COMMENT_GREAT = 13,
+		COMMENT_TERRIFIC = 15,
+		COMMENT_COMBO = 10,
+		COMMENT_KEEP_ROCKING = 14,
+		COMMENT_AWESOME = 11,
+		COMMENT_RAINBOWLISTIC = 16,
+		COMMENT_HOLYS___ = 12,
+		COMMENT_LUCKY = 20,
+		COMMENT_SPEED_UP = 8,
+		COMMENT_NEW_ITEM = 19,
+		COMMENT_THUNDERSTORM = 21,
+		COMMENT_TIMESTOP = 22,
+		COMMENT_CLEAR_BONUS = 23,
+		COMMENT_NEW_HIGHSCORE = 39,
+
+		COMMENT_WIN = 17,
+		COMMENT_LOSE = 18,
+
+		TXT_SCORE = 24,
+		DECO_TITRE = 31,
+		DECO_ARENE1 = 30,
+		DECO_ARENE2 = 33,
+		DECO_ARENE3 = 34,
+		DECO_ARENE4 = 35,
+		DECO_ARENE5 = 36,
+	}
+}

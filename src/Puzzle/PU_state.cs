@@ -1,0 +1,21 @@
+namespace Puzzle
+{
+	/* PU_STATE == GAMESTATE */
+	enum PU_STATE
+	{
+		AUCUN = 0,
+
+		LOGO,
+		START,
+		TITLE,
+		CASTLE,
+		ARCADE,
+		CHALLENGES,
+		CREDITS,
+		HOWTO,
+		HOWTODEMO,
+		STORY,
+		GAME,
+		CONGRATZ,
+	}
+}
