@@ -30,6 +30,8 @@ namespace LowLevel
 	/// </summary>
 	enum FLG_GPH
 	{
+		AUCUN = 0,
+
 		FLIPH = 0x0000100,
 		FLIPV = 0x0000200,
 

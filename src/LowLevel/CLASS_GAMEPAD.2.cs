@@ -42,6 +42,7 @@ namespace LowLevel
 	{
 		UP = 0,
 		PRESSED,
-		DOWN
+		DOWN,
+		PUSH = PRESSED | DOWN
 	}
 }

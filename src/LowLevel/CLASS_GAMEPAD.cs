@@ -16,7 +16,7 @@ namespace LowLevel
 		public static CLASS_GAMEPAD m_gpad;
 		
 		/// <summary>
-		/// Indexed by (int)PAD, so the PAD enum must stay within the 18 slots allocated below.
+		/// Indexed by (int)GAMEPAD_BUTTON, so the enum must stay within the 18 slots allocated below.
 		/// </summary>
 		public GAMEPAD_STATE[] m_gpadButtons;
 		/// <summary>
@@ -25,6 +25,7 @@ namespace LowLevel
 		/// </summary>
 		public int[] m_gpadButtonsPressedTimer;
 		public bool m_gpadConnected;
+		private bool m_gpadPadSeen;
 		private bool m_gpadPlayerIndexSelected;
 		public PlayerIndex m_gpadPlayerIndex;
 		/// <summary>
@@ -63,6 +64,7 @@ namespace LowLevel
 			}
 			
 			m_gpadPlayerIndexSelected = false;
+			m_gpadPadSeen = false;
 			
 			for(int _i = 0 ; _i < 4 ; _i++)
 			{
@@ -127,17 +129,17 @@ namespace LowLevel
 				(_pad.ThumbSticks.Left.X < -0.5f) ||
 				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadLeft)))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_LEFT] == GAMEPAD_STATE.UP)
-						m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] = GAMEPAD_STATE.PUSH;
 					else
-						m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.DOWN;
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFT]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LLEFT]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_LEFT] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFT] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LLEFT] = -1;
 				}
 				
 				/*******************
@@ -147,17 +149,17 @@ namespace LowLevel
 				(_pad.ThumbSticks.Left.X > 0.5f) ||
 				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadRight)))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_RIGHT] == GAMEPAD_STATE.UP)
-						m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] = GAMEPAD_STATE.PUSH;
 					else
-						m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.DOWN;
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHT]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LRIGHT]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_RIGHT] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHT] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LRIGHT] = -1;
 				}
 				
 				/*****************
@@ -167,17 +169,17 @@ namespace LowLevel
 				(_pad.ThumbSticks.Left.Y > 0.5f) ||
 				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadUp)))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_UP] == GAMEPAD_STATE.UP)
-						m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] = GAMEPAD_STATE.PUSH;
 					else
-						m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.DOWN;
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_UP]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LUP]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_UP] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_UP] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LUP] = -1;
 				}
 				
 				/********************
@@ -187,17 +189,17 @@ namespace LowLevel
 				(_pad.ThumbSticks.Left.Y < -0.5f) ||
 				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadDown)))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_DOWN] == GAMEPAD_STATE.UP)
-						m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] == GAMEPAD_STATE.UP)
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] = GAMEPAD_STATE.PUSH;
 					else
-						m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.DOWN;
+						m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_DOWN]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LDOWN]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_DOWN] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_DOWN] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LDOWN] = -1;
 				}
 				
 				/*********************
@@ -208,17 +210,17 @@ namespace LowLevel
 				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.S) ||
 				(_pad.ThumbSticks.Right.X < -0.5f))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_CAMERALEFT] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RLEFT] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RLEFT] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RLEFT] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERALEFT]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RLEFT]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_CAMERALEFT] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERALEFT] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.RLEFT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RLEFT] = -1;
 				}
 				
 				/*********************
@@ -229,17 +231,17 @@ namespace LowLevel
 				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.F) ||
 				(_pad.ThumbSticks.Right.X > 0.5f))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RRIGHT] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RRIGHT] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RRIGHT] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERARIGHT]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RRIGHT]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_CAMERARIGHT] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_CAMERARIGHT] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.RRIGHT] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RRIGHT] = -1;
 				}
 				
 				/******************
@@ -250,17 +252,17 @@ namespace LowLevel
 				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.E) ||
 				(_pad.ThumbSticks.Right.Y > 0.5f))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_VIEWALL] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RUP] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RUP] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RUP] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWALL]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RUP]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_VIEWALL] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWALL] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.RUP] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RUP] = -1;
 				}
 				
 				/******************
@@ -271,17 +273,17 @@ namespace LowLevel
 				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.D) ||
 				(_pad.ThumbSticks.Right.Y < -0.5f))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_VIEWCENTER] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RDOWN] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RDOWN] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RDOWN] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWCENTER]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RDOWN]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_VIEWCENTER] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_VIEWCENTER] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.RDOWN] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RDOWN] = -1;
 				}
 				
 				/***********************
@@ -290,17 +292,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.A) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.A))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_A] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.A] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.A] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.A] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_A]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.A]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_A] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_A] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.A] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.A] = -1;
 				}
 				
 				/*****************************
@@ -309,17 +311,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.B) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.B))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_B] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.B] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.B] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.B] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_B]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.B]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_B] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_B] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.B] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.B] = -1;
 				}
 				
 				/*******************
@@ -328,17 +330,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.X) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.X))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_X] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.X] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.X] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.X] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_X]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.X]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_X] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_X] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.X] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.X] = -1;
 				}
 				
 				/*******************
@@ -347,17 +349,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Y) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Y))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_Y] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.Y] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.Y] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.Y] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_Y]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.Y]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_Y] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_Y] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.Y] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.Y] = -1;
 				}
 				
 				/*******************
@@ -370,17 +372,17 @@ namespace LowLevel
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftTrigger) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightTrigger))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_SHOULDERS] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_SHOULDERS]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.TRIGGER]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_SHOULDERS] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_SHOULDERS] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.TRIGGER] = -1;
 				}
 				
 				/*******************
@@ -390,17 +392,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageUp) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LB] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.LB] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.LB] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFTSHOULDER]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LB]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_LEFTSHOULDER] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_LEFTSHOULDER] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.LB] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LB] = -1;
 				}
 				
 				/*******************
@@ -410,17 +412,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RB] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RB] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.RB] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHTSHOULDER]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RB]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_RIGHTSHOULDER] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_RIGHTSHOULDER] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.RB] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.RB] = -1;
 				}
 				
 				/******************
@@ -429,17 +431,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Space) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Start))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_START] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.START] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.START] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.START] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_START]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.START]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_START] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_START] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.START] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.START] = -1;
 				}
 				
 				/*****************
@@ -448,17 +450,17 @@ namespace LowLevel
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Escape) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Back))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_PAUSE] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_PAUSE]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.BACK]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_PAUSE] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_PAUSE] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.BACK] = -1;
 				}
 				
 				/*********************************
@@ -466,21 +468,23 @@ namespace LowLevel
 				*********************************/
 				if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.BigButton))
 				{
-					if(m_gpadButtons[(int)PAD.PAD_BIGBUTTON] == GAMEPAD_STATE.UP)
-					   m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.PUSH;
+					if(m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] == GAMEPAD_STATE.UP)
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] = GAMEPAD_STATE.PUSH;
 					else
-					   m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.DOWN;
+					   m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] = GAMEPAD_STATE.DOWN;
 					
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_BIGBUTTON]++;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.BUMP]++;
 				}
 				else
 				{
-					m_gpadButtons[(int)PAD.PAD_BIGBUTTON] = GAMEPAD_STATE.UP;
-					m_gpadButtonsPressedTimer[(int)PAD.PAD_BIGBUTTON] = -1;
+					m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] = GAMEPAD_STATE.UP;
+					m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.BUMP] = -1;
 				}
 				
-				// Refreshed only after selection; before that it keeps its last value.
-				m_gpadConnected = _pad.IsConnected;
+				// Refreshed only after selection; before that it keeps its last value. A keyboard
+				// player never had a pad, so only a pad that was seen and is unplugged counts.
+				m_gpadPadSeen |= _pad.IsConnected;
+				m_gpadConnected = _pad.IsConnected || !m_gpadPadSeen;
 			}
 			else
 			{

@@ -59,7 +59,7 @@ namespace LowLevel
             base.Initialize();
 
             //we initialize our BasicEffect
-            m_basicEffect = new BasicEffect(GraphicsDevice, null);
+            m_basicEffect = new BasicEffect(GraphicsDevice);
             //we enable the use of vertex color in the BasicEffect object
             m_basicEffect.VertexColorEnabled = true;
             //we make our code write on the whole screen.
@@ -68,9 +68,8 @@ namespace LowLevel
             m_basicEffect.Projection = Matrix.CreateOrthographicOffCenter(0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height, 0, 0, 1);
 
 
-            //we create our vertex declaration by passing the declaration of our
-            //VertexPositionColor to its constructor.
-            m_vertexDeclaration = new VertexDeclaration(GraphicsDevice, VertexPositionColor.VertexElements);
+            //we take the vertex declaration of our VertexPositionColor.
+            m_vertexDeclaration = VertexPositionColor.VertexDeclaration;
 
             m_vertices[0].Position = new Vector3(0, 720, 0);
             // Alpha is shifted into the top byte and then cut to 16 bits, which leaves these

@@ -207,8 +207,7 @@ namespace LowLevel
 
 			// Mirror addressing only applies until the first draw, which sets Wrap or Clamp
 			// itself.
-			m_texture.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Mirror;
-			m_texture.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Mirror;
+			m_texture.GraphicsDevice.SamplerStates[0] = new SamplerState { AddressU = TextureAddressMode.Mirror, AddressV = TextureAddressMode.Mirror };
 		}
 
 		// pour le clone
@@ -610,13 +609,11 @@ namespace LowLevel
 			if (m_sprEftScrollOn)
 			{
 				// Wrap lets the scrolled source rectangle run past the texture edge and repeat.
-				m_texture.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-				m_texture.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+				m_texture.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 			}
 			else
 			{
-				m_texture.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Clamp;
-				m_texture.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Clamp;
+				m_texture.GraphicsDevice.SamplerStates[0] = SamplerState.LinearClamp;
 			}
 
 			// display the gph

@@ -124,7 +124,7 @@ namespace Puzzle.Castle
             // The background uses its whole texture as a single frame.
             m_sprBackground.Ark_SprRecalcAnim(m_sprBackground.m_texWidth, m_sprBackground.m_texHeight);
             m_sprBackground.m_sprX = (float)(((float)1280.0D) / 2.0D);
-            m_sprBackground.m_sprY = (float)720.0D / 2.0D;
+            m_sprBackground.m_sprY = (float)(720.0D / 2.0D);
             // Z 999 is the farthest layer; slots sit at 600 and their overlays one step nearer at
             // 599.
             m_sprBackground.m_sprZ = 999.0F;

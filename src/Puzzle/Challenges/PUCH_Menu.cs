@@ -108,7 +108,7 @@ namespace Puzzle.Challenges
             m_fntChallenges[0].m_fntFont.Spacing = 0f;
             m_fntChallenges[0].Ark_FntSetText(CPUCHChallenges.m_challenges[0].m_text);
 
-            m_sprFleches[0] = new CLASS_SPR("PU_challenge/PUCH_fleches",
+            m_sprFleches[0] = new CLASS_SPR("PU_Challenge/PUCH_fleches",
                 ((GamePuzzle)this.Game).Content, ((GamePuzzle)this.Game).m_spriteBatch);
             m_sprFleches[0].m_sprX = 150f;
             m_sprFleches[0].m_sprY = 170f;
@@ -133,7 +133,7 @@ namespace Puzzle.Challenges
             m_sprFleches[3] = new CLASS_SPR(m_sprFleches[2]);
             m_sprFleches[3].m_sprX = 1130f;
 
-            m_sprBandeauBas = new CLASS_SPR("PU_challenge/PUCH_bandeau_bas",
+            m_sprBandeauBas = new CLASS_SPR("PU_Challenge/PUCH_bandeau_bas",
                 ((GamePuzzle)this.Game).Content, ((GamePuzzle)this.Game).m_spriteBatch);
             m_sprBandeauBas.Ark_SprRecalcAnim(1280,160);
             m_sprBandeauBas.m_sprX = 1280 / 2;

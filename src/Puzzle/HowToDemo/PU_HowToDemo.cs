@@ -64,7 +64,7 @@ namespace Puzzle.HowToDemo
             }
 
             // Selection Menu : A pressé ??
-            if ((m_timer == 0) && (LowLevel.CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)LowLevel.GAMEPAD_BUTTONS.BUTTONA] & LowLevel.GAMEPAD_STATE.PRESSED) != 0)
+            if ((m_timer == 0) && (LowLevel.CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)LowLevel.GAMEPAD_BUTTON.A] & LowLevel.GAMEPAD_STATE.PRESSED) != 0)
             {
                 switch (m_howtoState)
                 {

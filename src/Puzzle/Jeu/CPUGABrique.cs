@@ -15,6 +15,11 @@ namespace Puzzle.Jeu
         public PU_GAME_BRIQUE_TYPE m_type; // Le type
         public Vector2 m_grillePos; // La position sur la grille
         public int m_stateFlg; // Ãtat
+        // Bits of m_stateFlg, as PU_GAME_BRIQUE_STATE numbers them
+        public const int PU_GAME_BRIQUE_FLAG_ACTIVE = (int)PU_GAME_BRIQUE_STATE.ACTIVE;
+        public const int PU_GAME_BRIQUE_FLAG_MOVING_GRILLE = (int)PU_GAME_BRIQUE_STATE.MOVE;
+        public const int PU_GAME_BRIQUE_FLAG_TRAITEMENT = (int)PU_GAME_BRIQUE_STATE.DISAPPEAR;
+        public const int PU_GAME_BRIQUE_FLAG_DISP_RECURS = (int)PU_GAME_BRIQUE_STATE.SCORE_COMPTE;
 
         Vector2 m_movePosDest; // Destinaton lors du dÃĐplacement
         Vector2 m_movePosCur; // Position en cours lors du dÃĐplacement

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 using LowLevel;
@@ -177,7 +176,7 @@ namespace Puzzle.Jeu
 			}
 
 			// Activation des nouvelles briques possibles
-			for(int j=(int)PU_GAME_BRIQUE_TYPE.RED;j<(int)PU_GAME_BRIQUE_TYPE.MAX;++j)
+			for(int j=(int)PU_GAME_BRIQUE_TYPE.N_BLEUE;j<(int)PU_GAME_BRIQUE.TYPE_NB;++j)
 			{
 				if(m_paliers.CPUGAPaliers_GetNewItemState((PU_GAME_BRIQUE_TYPE)j))
 					m_paliers.CPUGAPaliers_SetNewItemState((PU_GAME_BRIQUE_TYPE)j,false);
@@ -232,12 +231,12 @@ namespace Puzzle.Jeu
 
 			// The particle generators are shared statics, so their sound callbacks are pointed at
 			// this instance on each start.
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.NEW_ITEM].m_genCallback = CPUGAGrille_NewItemCb;
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.SPEED_UP].m_genCallback = CPUGAGrille_SpeedUpCb;
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.BONUS_SILVER].m_genCallback = CPUGAGrille_BonusSilverCb;
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.BONUS_GOLD].m_genCallback = CPUGAGrille_BonusGoldCb;
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.BONUS_DIAMOND].m_genCallback = CPUGAGrille_BonusDiamondCb;
-			CLASS_PARTICULE.m_partGenerator[(int)PU_PARTICULE.BONUS_TREASURE].m_genCallback = CPUGAGrille_BonusTreasureCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_NEW_ITEM].m_genCallback = CPUGAGrille_NewItemCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_SPEED_UP].m_genCallback = CPUGAGrille_SpeedUpCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.BRIQUE_B_SILVER_DISP].m_genCallback = CPUGAGrille_BonusSilverCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.BRIQUE_B_GOLD_DISP].m_genCallback = CPUGAGrille_BonusGoldCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.BRIQUE_B_DIAMOND_DISP].m_genCallback = CPUGAGrille_BonusDiamondCb;
+			CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.BRIQUE_B_TREASURE_DISP].m_genCallback = CPUGAGrille_BonusTreasureCb;
 
 			m_delayNewItem = 0;
 			m_delaySpeedUp = 0;
@@ -326,7 +325,7 @@ namespace Puzzle.Jeu
 						// until it falls within one. This relies on m_palierTotalPourcent
 						// equalling the sum of the weights, otherwise no type may be picked.
 						float iRandom = ((float)CLASS_TOOLS.m_random.NextDouble() * m_paliers.m_palierTotalPourcent);
-						for(int j=(int)PU_GAME_BRIQUE_TYPE.RED;j<(int)PU_GAME_BRIQUE_TYPE.MAX;++j)
+						for(int j=(int)PU_GAME_BRIQUE_TYPE.N_BLEUE;j<(int)PU_GAME_BRIQUE.TYPE_NB;++j)
 						{
 							if(iRandom <= m_paliers.m_palier.palPourcentTypeBrique[j])
 							{
@@ -372,7 +371,7 @@ namespace Puzzle.Jeu
 						m_paliers.CPUGAPaliers_SetNewItemState(m_grille[_ligne,j].m_type,false);
 
 						// Animation du New Item
-						CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.NEW_ITEM);
+						CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_NEW_ITEM);
 						lGen.Ark_GenSetCoordXY(672,360);
 						// The particle's frequency counter is preset from the pending delay, so a
 						// new-item display waits for a speed-up already shown. The speed-up is in
@@ -495,7 +494,7 @@ namespace Puzzle.Jeu
 			Vector2 lPosMin,lPosMax;
 			Vector2 lPosSrc = Vector2.Zero,lPosDst = Vector2.Zero;
 
-			lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POINTS);
+			lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.TXT_SCORE);
 			lPosMin = m_grille[_ligneMin,_colonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 			lPosMax = m_grille[_ligneMax,_colonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 			lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -780,7 +779,7 @@ namespace Puzzle.Jeu
 					{
 						// Only colour bricks and the power range can match. Bonus bricks are never
 						// matched directly and are collected only next to a colour match.
-						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.YELLOW) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
 						{
 							PU_GAME_BRIQUE_TYPE lTypeRef = m_grille[i,j].m_type;
 							if(((m_grille[i,j + 1].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0) && (m_grille[i,j + 1].m_type == lTypeRef) &&
@@ -805,7 +804,7 @@ namespace Puzzle.Jeu
 				{
 					if((m_grille[i,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0)
 					{
-						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.YELLOW) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
 						{
 							PU_GAME_BRIQUE_TYPE lTypeRef = m_grille[i,j].m_type;
 							if(((m_grille[i + 1,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0) && (m_grille[i + 1,j].m_type == lTypeRef) &&
@@ -840,13 +839,13 @@ namespace Puzzle.Jeu
 		{
 			long lBonus = 0;
 			if(((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) == 0) && ((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS) == 0) &&
-				(m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.BONUS_SILVER && m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.BONUS_TREASURE))
+				(m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.B_SILVER && m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.B_TREASURE))
 			{
 				// Each bonus type owns its own 8-bit slot in the packed combo value: silver is
 				// bits 8-15, gold 16-23, diamond 24-31 and treasure 32-39, which is why the shift
 				// is (type - BONUS_SILVER + 1) * 8. Bits 0-7 stay the colour-brick count, so
 				// adding two results sums each slot as long as no slot passes 255.
-				lBonus = 1L << (((int)m_grille[_ligne,_colonne].m_type - (int)PU_GAME_BRIQUE_TYPE.BONUS_SILVER + 1) * PU_GAME_GRILLE_COMBINE_BIT_NB);
+				lBonus = 1L << (((int)m_grille[_ligne,_colonne].m_type - (int)PU_GAME_BRIQUE_TYPE.B_SILVER + 1) * PU_GAME_GRILLE_COMBINE_BIT_NB);
 				m_grille[_ligne,_colonne].CPUGABrique_Disappear();
 				m_grille[_ligne,_colonne].m_stateFlg |= CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS;
 			}
@@ -917,10 +916,10 @@ namespace Puzzle.Jeu
 			{
 				// Only colour bricks up to YELLOW and the power range from POWER_MIN to P_TIMER
 				// spread. Any other type returns 0 and stops the fill.
-				if((m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.YELLOW) || ((m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+				if((m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
 				{
 					bool lDetectComboEmplacement;
-					if(m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.YELLOW)
+					if(m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX)
 					{
 						// Brique de couleur : 1 dans le premier slot
 						lReturn = 1;
@@ -1108,7 +1107,7 @@ namespace Puzzle.Jeu
 				if(lNbEclairsPoints >= 4200)
 				{
 					// Création d'une explosion géante !
-					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.SUPER_EXPLO);
+					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_THUNDERSTORM);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1198,7 +1197,7 @@ namespace Puzzle.Jeu
 					}
 
 					// Mode challenge, combinaison de la taille demandée
-					if(m_numChallenge > -1 && CPUCHChallenges.m_challenge.m_type == PU_CHALLENGE_TYPE.BRIQUES_NB && (lCombo & 0xFF) == CPUCHChallenges.m_challenge.m_param)
+					if(m_numChallenge > -1 && CPUCHChallenges.m_challenge.m_type == PU_CHALLENGE_TYPE.EXPLOSE_BRIQUE && (lCombo & 0xFF) == CPUCHChallenges.m_challenge.m_param)
 						m_state = PU_GAME_GRILLE_STATE.WIN;
 
 					// Bonus ramassés (silver, gold, diamond, treasure)
@@ -1288,7 +1287,7 @@ namespace Puzzle.Jeu
 
 					if(lComboH)	// DESINTEGRATOR
 					{
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 						lPosMin = m_grille[(int)lHMin,(int)lVMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 						lPosMax = m_grille[(int)lHMax,(int)lVMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 						lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1341,7 +1340,7 @@ namespace Puzzle.Jeu
 				case 6		:
 					if(m_luckyStart)
 					{
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 						lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 						lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 						lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1349,9 +1348,9 @@ namespace Puzzle.Jeu
 					break;
 				case 7		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_VERT);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_COMBO);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1359,9 +1358,9 @@ namespace Puzzle.Jeu
 				case 8		:
 				case 9		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_DIADEM);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_KEEP_ROCKING);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1373,9 +1372,9 @@ namespace Puzzle.Jeu
 					break;
 				default		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_BIGBANG_X2);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_AWESOME);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1409,36 +1408,36 @@ namespace Puzzle.Jeu
 			{
 				case 2		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_1);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_NICE_MOVE);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
 					break;
 				case 3		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_3);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_GREAT);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
 					break;
 				case 4		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_4);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_TERRIFIC);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
 					break;
 				case 5		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_5);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_RAINBOWLISTIC);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1448,9 +1447,9 @@ namespace Puzzle.Jeu
 					break;
 				default		:
 					if(m_luckyStart)
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LUCKY);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LUCKY);
 					else
-						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POWER_BIGBANG_X3);
+						lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_HOLYS___);
 					lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 					lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1458,7 +1457,7 @@ namespace Puzzle.Jeu
 			}
 			if(m_comboNb >= 2)
 			{
-				lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POINTS);
+				lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.TXT_SCORE);
 				lPosMin = m_grille[(int)lLigneMin,(int)lColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 				lPosMax = m_grille[(int)lLigneMax,(int)lColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 				lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1474,7 +1473,7 @@ namespace Puzzle.Jeu
 			if(lDetectTimeStop)
 			{
 				// Création d'une particule sur la zone des time stop
-				lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.POINTS_BONUS_GOLD);
+				lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_TIMESTOP);
 				lPosMin = m_grille[(int)lTimeStopLigneMin,(int)lTimeStopColonneMin].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 				lPosMax = m_grille[(int)lTimeStopLigneMax,(int)lTimeStopColonneMax].CPUGABrique_GetScreenPos(PU_GAME_GRILLE_COORD_X,m_yRef);
 				lGen.Ark_GenSetCoordXY((lPosMin.X + lPosMax.X) / 2,(lPosMin.Y + lPosMax.Y) / 2);
@@ -1507,7 +1506,7 @@ namespace Puzzle.Jeu
 					// Bonus de grille vide
 					m_score += 10000;
 					// Particule de texte "+Bonus !"
-					CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.CLEAR_BONUS);
+					CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_CLEAR_BONUS);
 					lGen.Ark_GenSetCoordXY(672,360);
 					CLASS_SOUND.Ark_SndPlaySound("SFX_GA_clear_bonus");
 					if(m_numChallenge > -1 && CPUCHChallenges.m_challenge.m_type == PU_CHALLENGE_TYPE.CLEAR_BONUS)
@@ -1539,7 +1538,7 @@ namespace Puzzle.Jeu
 				// Particule speed up
 				if(m_timerSpeedUp == 0)
 				{
-					CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.SPEED_UP);
+					CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_SPEED_UP);
 					lGen.Ark_GenSetCoordXY(672,720);
 					lGen.m_genFreqCur = (short)m_delaySpeedUp;
 					m_delayNewItem = 60;
@@ -1571,7 +1570,7 @@ namespace Puzzle.Jeu
 					m_introTimer--;
 					if(m_introTimer == 0)
 					{
-						CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.START_321);
+						CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.INTRO_3_2_1);
 						lGen.Ark_GenSetCoordXY(672,360);
 						CLASS_SOUND.Ark_SndPlaySound("SFX_GA_321");
 
@@ -1735,7 +1734,7 @@ namespace Puzzle.Jeu
 				case PU_GAME_GRILLE_STATE.WIN :
 					m_chat.CPUGAChat_ChangeState(PU_GAME_CHAT_STATE.WIN);
 
-					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.WIN);
+					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_WIN);
 					lGen.Ark_GenSetCoordXY(672,360);
 
 					CLASS_SOUND.Ark_SndPlaySound("SFX_GA_win");
@@ -1746,7 +1745,7 @@ namespace Puzzle.Jeu
 				case PU_GAME_GRILLE_STATE.LOSE :
 					m_chat.CPUGAChat_ChangeState(PU_GAME_CHAT_STATE.LOSE);
 
-					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_PARTICULE.LOSE);
+					lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_LOSE);
 					lGen.Ark_GenSetCoordXY(672,360);
 
 					CLASS_SOUND.Ark_SndPlaySound("SFX_GA_lose");

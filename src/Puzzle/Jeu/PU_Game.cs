@@ -599,7 +599,7 @@ namespace Puzzle.Jeu
                 {
                     m_pause = true;
                 }
-                else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.START] & GAMEPAD_STATE.PRESSED) != 0 && !CPUGAHints.m_hintsOn)
+                else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.START] & GAMEPAD_STATE.PRESSED) != 0 && !CPUGAHints.m_hintsOn)
                 {
                     m_pause = !m_pause;
                     CLASS_SOUND.Ark_SndPlaySound("SFX_GA_pause_hint");
@@ -607,7 +607,7 @@ namespace Puzzle.Jeu
             }
 
             // Sortie de game
-            if (m_pause && (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.BACK] & GAMEPAD_STATE.PRESSED) != 0)
+            if (m_pause && (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.BACK] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 m_gameRetour = PU_RETOUR.RETOUR;
                 CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
@@ -656,7 +656,7 @@ namespace Puzzle.Jeu
             // Aide de hint
             if(m_grille.m_state == PU_GAME_GRILLE_STATE.GAME)
             {
-                if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.Y] & GAMEPAD_STATE.PRESSED) != 0)
+                if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.Y] & GAMEPAD_STATE.PRESSED) != 0)
                 {
                     CPUGAHints.CPUGAHints_StartHint(11);    // 11 car appel a ce stade
                 }
@@ -681,32 +681,32 @@ namespace Puzzle.Jeu
 
             // Touches de mouvement de bateau
             // ########################################
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.L1] & GAMEPAD_STATE.DOWN) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.LLEFT] & GAMEPAD_STATE.DOWN) != 0)
             {
                 // A held button moves only on updates where its held counter is a multiple of 7,
                 // so holding L1 repeats the move once every 7 updates.
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.L1] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.LLEFT] % gpadMask == 0)
                 {
                     moveg = PU_GAME_MOVE.LEFT;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.R1] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.LRIGHT] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.R1] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.LRIGHT] % gpadMask == 0)
                 {
                     moveg = PU_GAME_MOVE.RIGHT;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.L2] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.LUP] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.L2] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.LUP] % gpadMask == 0)
                 {
                     moveg = PU_GAME_MOVE.UP;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.R2] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.LDOWN] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.R2] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.LDOWN] % gpadMask == 0)
                 {
                     moveg = PU_GAME_MOVE.DOWN;
                 }
@@ -714,37 +714,37 @@ namespace Puzzle.Jeu
 
             // DUAL - Touches de mouvement de bateau
             // ########################################
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.LCL] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.RLEFT] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.LCL] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.RLEFT] % gpadMask == 0)
                 {
                     moved = PU_GAME_MOVE.LEFT;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.RCL] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.RRIGHT] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.RCL] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.RRIGHT] % gpadMask == 0)
                 {
                     moved = PU_GAME_MOVE.RIGHT;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.LU] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.RUP] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.LU] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.RUP] % gpadMask == 0)
                 {
                     moved = PU_GAME_MOVE.UP;
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.RU] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.RDOWN] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)PAD.RU] % gpadMask == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(byte)GAMEPAD_BUTTON.RDOWN] % gpadMask == 0)
                 {
                     moved = PU_GAME_MOVE.DOWN;
                 }
             }
 
             // Vitesse rapide
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)PAD.A] & GAMEPAD_STATE.DOWN) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(byte)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.DOWN) != 0)
             {
                 fast = true;
 

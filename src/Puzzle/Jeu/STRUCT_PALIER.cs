@@ -1,4 +1,3 @@
-using Fendevia.PArabel;
 using Microsoft.Xna.Framework;
 
 namespace Puzzle.Jeu
