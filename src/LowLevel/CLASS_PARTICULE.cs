@@ -135,11 +135,11 @@ namespace LowLevel
 		}
 
 		/* Lance un generateur depuis une particule, avec les valeurs que le masque transmet */
-		public static void Ark_PartStartRecursif(CLASS_GEN _parent, CLASS_GEN _generator, CLASS_BOUL _particule, ushort _mask, float _angle)
+		public static CLASS_GEN Ark_PartStartRecursif(CLASS_GEN _parent, CLASS_GEN _generator, CLASS_BOUL _particule, ushort _mask, float _angle)
 		{
 			if (_generator == null)
 			{
-				return;
+				return null;
 			}
 
 			CLASS_GEN gen = Ark_PartStartGenerator(Array.IndexOf(m_partGenerator, _generator));
@@ -178,6 +178,7 @@ namespace LowLevel
 				gen.m_genGphTarget = _parent.m_genGphTarget;
 				gen.m_genText = _parent.m_genText;
 			}
+			return gen;
 		}
 
 		/* A chaque frame : les particules, puis les generateurs qui tournent */

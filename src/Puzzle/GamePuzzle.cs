@@ -63,7 +63,7 @@ namespace Puzzle
 		}
 
 		/* Lance un ecran : initialisation puis fade in */
-		void PU_NewScreen(PU_STATE _state, CLASS_GAMECOMPONENT _screen)
+		internal void PU_NewScreen(PU_STATE _state, CLASS_GAMECOMPONENT _screen)
 		{
 			m_state = _state;
 			m_screen = _screen;
@@ -119,7 +119,12 @@ namespace Puzzle
 						case PU_RETOUR.TI_ARCADE: PU_NewScreen(PU_STATE.ARCADE, new PUAR_Menu(this, -1)); break;
 						case PU_RETOUR.TI_CHALLENGE: PU_NewScreen(PU_STATE.CHALLENGES, new PUCH_Menu(this, -1)); break;
 						case PU_RETOUR.TI_CREDITS: PU_NewScreen(PU_STATE.CREDITS, new PU_Credits(this)); break;
-						default: PU_NewScreen(PU_STATE.START, new PU_Start(this)); break;
+						default:
+							// Retour au start : le joueur et sa sauvegarde sont choisis a nouveau
+							CLASS_GAMEPAD.m_gpad.Initialize();
+							CLASS_SAVE.m_saveData = null;
+							PU_NewScreen(PU_STATE.START, new PU_Start(this));
+							break;
 					}
 					break;
 
