@@ -91,6 +91,7 @@ namespace Puzzle.Tests
                 RunUntil(PU_STATE.TITLE);
             }
             CLASS_PARTICULE.Ark_PartStopAll();
+            Jeu.CPUGAHints.m_hintsOn = false;
             TheGame.PU_NewScreen(state, screen(TheGame));
             Frames(1);
             return (T)TheGame.m_screen;
