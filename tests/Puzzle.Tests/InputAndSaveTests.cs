@@ -12,9 +12,11 @@ namespace Puzzle.Tests
     public class InputAndSaveTests
     {
         /// <summary>Opens a level and runs its count until the grid plays.</summary>
-        internal static CPUGAGrille PlayLevel(short niveau)
+        internal static CPUGAGrille PlayLevel(short niveau, int challenge = -1)
         {
-            PU_Game game = Open(PU_STATE.GAME, g => new PU_Game(g, niveau, -1));
+            CPUCHChallenges.m_challengeNum = challenge;
+            Set(TheGame, "m_niveau", niveau);
+            PU_Game game = Open(PU_STATE.GAME, g => new PU_Game(g, niveau, challenge));
             CPUGAGrille grille = Get<CPUGAGrille>(game, "m_grille");
             RunUntil(() => grille.m_state == PU_GAME_GRILLE_STATE.GAME, 400);
             if (CPUGAHints.m_hintsOn)
