@@ -44,6 +44,24 @@ namespace Puzzle.Tests
             }
         }
 
+        /// <summary>A cross of two lines of four: one fill of 7 bricks.</summary>
+        void Cross()
+        {
+            Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
+            for (int i = 1; i <= 3; i++)
+            {
+                Row(i, 3, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
+            }
+        }
+
+        /// <summary>The blue line goes, the yellow three fall beside the yellow brick: a second line.</summary>
+        void Chain()
+        {
+            Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
+            Row(0, 4, 4, PU_GAME_BRIQUE_TYPE.N_JAUNE);
+            Row(1, 1, 3, PU_GAME_BRIQUE_TYPE.N_JAUNE);
+        }
+
         long Settle()
         {
             long score = m_grille.m_score;
@@ -125,12 +143,7 @@ namespace Puzzle.Tests
         public void LineOfFourScoresItsSizeFloodFillsTouchingLinesAndCollectsBonuses()
         {
             Play(11);
-            // A cross of two lines of four: one fill of 7 bricks
-            Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-            for (int i = 1; i <= 3; i++)
-            {
-                Row(i, 3, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-            }
+            Cross();
             Assert.Equal((long)PU_GAME_GRILLE_SCORE.BRIQUE_07, Settle());
 
             // A line of four touching a silver bonus brick
@@ -154,10 +167,7 @@ namespace Puzzle.Tests
         public void SecondStepOfAChainAddsAHundredAndDoubles()
         {
             Play(11);
-            // The blue line goes, the yellow three fall beside the yellow brick: a second line
-            Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-            Row(0, 4, 4, PU_GAME_BRIQUE_TYPE.N_JAUNE);
-            Row(1, 1, 3, PU_GAME_BRIQUE_TYPE.N_JAUNE);
+            Chain();
             Assert.Equal((10 + 10 + 100) * 2, Settle());
         }
 
@@ -297,11 +307,7 @@ namespace Puzzle.Tests
             switch (setup)
             {
                 case 0:
-                    Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-                    for (int i = 1; i <= 3; i++)
-                    {
-                        Row(i, 3, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-                    }
+                    Cross();
                     break;
                 case 1:
                     Row(0, 1, 4, PU_GAME_BRIQUE_TYPE.N_BLEUE);
@@ -310,9 +316,7 @@ namespace Puzzle.Tests
                     Row(1, 2, 2, PU_GAME_BRIQUE_TYPE.B_TREASURE);
                     break;
                 case 2:
-                    Row(0, 0, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
-                    Row(0, 4, 4, PU_GAME_BRIQUE_TYPE.N_JAUNE);
-                    Row(1, 1, 3, PU_GAME_BRIQUE_TYPE.N_JAUNE);
+                    Chain();
                     break;
                 case 3:
                     m_grille.m_score = CPUCHChallenges.m_challenges[challenge].m_param;

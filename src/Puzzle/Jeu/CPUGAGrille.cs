@@ -914,7 +914,7 @@ namespace Puzzle.Jeu
 			if(((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) != 0) && ((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS) == 0) &&
 				(m_grille[_ligne,_colonne].m_type == _type))
 			{
-				// Only colour bricks up to YELLOW and the power range from POWER_MIN to P_TIMER
+				// Only colour bricks up to NORMAL_MAX and the power range from POWER_MIN to P_TIMER
 				// spread. Any other type returns 0 and stops the fill.
 				if((m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
 				{
