@@ -207,7 +207,7 @@ namespace Puzzle.Tests
         }
 
         [Fact]
-        public void SpeedStepSpeedsUpAndSaysSo()
+        public void SpeedStepSpeedsUpAndAnnouncesItsNewItem()
         {
             using (new Paid())
             {
@@ -218,6 +218,17 @@ namespace Puzzle.Tests
                 Assert.Equal(1, m_grille.m_paliers.m_palierCur);
                 Assert.Equal(vitesse + 0.02f, Get<float>(m_grille, "m_vitesse"), 4);
                 Assert.Contains(CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_SPEED_UP].m_genBoul, b => !b.Ark_BoulIsFree());
+
+                // This step's new item, the silver brick, is announced when it first comes up
+                Press(Keys.A);
+                for (int type = 0; type <= (int)PU_GAME_BRIQUE_TYPE.NORMAL_MAX; type++)
+                {
+                    m_grille.m_paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, (PU_GAME_BRIQUE_TYPE)type, 0);
+                }
+                m_grille.m_paliers.CPUGAPaliers_Init();
+                Hold(Keys.A, 50);
+                Frames(70);
+                Assert.Contains(CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_NEW_ITEM].m_genBoul, b => !b.Ark_BoulIsFree());
             }
         }
 
