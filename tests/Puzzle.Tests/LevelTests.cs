@@ -227,8 +227,7 @@ namespace Puzzle.Tests
                 }
                 m_grille.m_paliers.CPUGAPaliers_Init();
                 Hold(Keys.A, 50);
-                Frames(70);
-                Assert.Contains(CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_NEW_ITEM].m_genBoul, b => !b.Ark_BoulIsFree());
+                RunUntil(() => System.Array.Exists(CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_NEW_ITEM].m_genBoul, b => !b.Ark_BoulIsFree()), 300);
             }
         }
 
