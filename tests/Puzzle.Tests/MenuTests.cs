@@ -78,6 +78,17 @@ namespace Puzzle.Tests
             Assert.Same(menu, TheGame.m_screen);
         }
 
+        /// <summary>A is refused until the picture's 120-frame wait is over, then goes on.</summary>
+        static void TakesAOnlyAfterTheWait(PU_STATE shown, PU_STATE next)
+        {
+            Press(Keys.A);
+            Frames(40);
+            Assert.Equal(shown, TheGame.m_state);
+            Frames(80);
+            Press(Keys.A);
+            RunUntil(next, 60);
+        }
+
         [Fact]
         public void StoryAndCongratulationsTakeAOnlyAfterTheirWait()
         {
@@ -85,20 +96,10 @@ namespace Puzzle.Tests
             {
                 Set(TheGame, "m_niveau", (short)1);
                 Open(PU_STATE.STORY, g => new Story.PU_Story(g, 1));
-                Press(Keys.A);
-                Frames(40);
-                Assert.Equal(PU_STATE.STORY, TheGame.m_state);
-                Frames(80);
-                Press(Keys.A);
-                RunUntil(PU_STATE.GAME, 60);
+                TakesAOnlyAfterTheWait(PU_STATE.STORY, PU_STATE.GAME);
 
                 Open(PU_STATE.CONGRATZ, g => new Congratz.PU_Congratz(g, 1));
-                Press(Keys.A);
-                Frames(40);
-                Assert.Equal(PU_STATE.CONGRATZ, TheGame.m_state);
-                Frames(80);
-                Press(Keys.A);
-                RunUntil(PU_STATE.TITLE, 60);
+                TakesAOnlyAfterTheWait(PU_STATE.CONGRATZ, PU_STATE.TITLE);
             }
         }
     }
