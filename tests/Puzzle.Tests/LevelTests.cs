@@ -243,9 +243,9 @@ namespace Puzzle.Tests
             float y = marqueur.m_sprY;
 
             m_grille.m_yRef = 200;
-            Frames(25);
+            // A line that the rising rows happened to make may show HAPPY first, for 60 frames
+            RunUntil(() => Get<PU_GAME_CHAT_STATE>(chat, "m_state") == PU_GAME_CHAT_STATE.WORRIED, 120);
             Assert.Equal(2, m_grille.m_pointillesState);
-            Assert.Equal(PU_GAME_CHAT_STATE.WORRIED, Get<PU_GAME_CHAT_STATE>(chat, "m_state"));
 
             m_grille.m_score = m_grille.m_paliers.m_palier.palScoreNextPalier / 2;
             Frames(1);
