@@ -1,8 +1,8 @@
 // Stand-in for the XNA 3.1 render-state members of Microsoft.Xna.Framework.Graphics that
 // MonoGame 3.8 does not have: SpriteBlendMode, SaveStateMode, SpriteBatch.Begin(blend, sort, save)
 // and GraphicsDevice.RenderState, written over MonoGame's Begin and BlendState.
-// Begin always opens an Immediate batch, so a blend or sampler state set after it is the one the
-// next Draw uses, as it was under XNA 3.1.
+// In an Immediate batch, as under XNA 3.1, a blend or sampler state set after Begin is the one the
+// next Draw uses; a Deferred batch sets its own states again when End draws.
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -35,7 +35,7 @@ namespace Microsoft.Xna.Framework.Graphics
                 {
                     blend = BlendState.Additive;
                 }
-                spriteBatch.Begin(SpriteSortMode.Immediate, blend);
+                spriteBatch.Begin(sortMode, blend);
             }
         }
 

@@ -35,6 +35,6 @@ namespace LowLevel
 		FLIPH = 0x0000100,
 		FLIPV = 0x0000200,
 
-		AUTOPLAY = 0x0040000,
+		AUTOPLAY = 0x1000000,
 	}
 }

@@ -309,12 +309,13 @@ namespace LowLevel
                 l_valRad = (float)(_generateur.m_genRndAngle * CLASS_TOOLS.m_random.NextDouble());
             }
 
-            // Homing: the heading comes from Atan2 toward the target in radians, with Y negated
-            // because screen Y points down, and is shifted by half the random angle range.
+            // Homing: the heading comes from Atan2 toward the target, with Y negated because
+            // screen Y points down. It is turned into degrees and shifted by half the random angle
+            // range, so the random draw spreads the particles around the target.
             if (_generateur.m_genGphTarget != null && ((_generateur.m_genFlg & FLG_GEN.HOMI_T) != 0))
             {
-                l_angle = (float)(Math.Atan2(-(_generateur.m_genGphTarget.m_gphY - this.m_boulGph.m_gphY), _generateur.m_genGphTarget.m_gphX - this.m_boulGph.m_gphX));
-                l_valFloat = l_angle % 360 - MathHelper.ToRadians((_generateur.m_genRndAngle) / 2f);
+                l_angle = MathHelper.ToDegrees((float)(Math.Atan2(-(_generateur.m_genGphTarget.m_gphY - this.m_boulGph.m_gphY), _generateur.m_genGphTarget.m_gphX - this.m_boulGph.m_gphX))) - (_generateur.m_genRndAngle) / 2f;
+                l_valFloat = MathHelper.ToRadians((l_angle + l_valRad) % 360);
                 this.m_boulGph.m_gphVectX = (float)(Math.Cos(l_valFloat));
                 this.m_boulGph.m_gphVectY = (float)(-Math.Sin(l_valFloat));
             }
@@ -369,7 +370,7 @@ namespace LowLevel
                 }
             }
 
-            if (_generateur.m_genRecInterIdx > 0)
+            if (_generateur.m_genRecInterIdx >= 0)
             {
                 this.m_boulRecInterNbCur = _generateur.m_genRecInterNb;
             }

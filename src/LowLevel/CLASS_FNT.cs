@@ -151,7 +151,7 @@ namespace LowLevel
             SpriteEffects spriteEffects = SpriteEffects.None;
             // SaveStateMode.None means the blend states set below stay on the device after End.
             // Later draws that rely on other states must set them again.
-            this.m_fntSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            this.m_fntSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
             zero.X = this.m_fntX;
             zero.Y = this.m_fntY;
             zero3.X = this.m_fntScaleX;
@@ -182,7 +182,7 @@ namespace LowLevel
                 this.m_fntSpriteBatch.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
             }
             // The layer depth has no effect on ordering within this pass, because the batch is
-            // Deferred and holds a single string.
+            // Immediate and holds a single string.
             this.m_fntSpriteBatch.DrawString(this.m_fntFont, this.m_fntText, zero, this.m_fntRGBA, this.m_fntRotationDisplay, zero2, zero3, spriteEffects, this.m_fntZDisplay);
             this.m_fntSpriteBatch.End();
         }

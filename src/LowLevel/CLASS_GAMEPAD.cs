@@ -367,6 +367,7 @@ namespace LowLevel
 				* boutons de tranche
 				*******************/
 				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
+				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageUp) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder) ||
 				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftTrigger) ||

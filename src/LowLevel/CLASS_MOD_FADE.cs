@@ -181,7 +181,7 @@ namespace LowLevel
         {
 
 
-            base.Update(gameTime);
+            base.Draw(gameTime);
         }     // Draw CLASS_MOD_FADE
 
 

@@ -193,13 +193,13 @@ namespace LowLevel
 			try
 			{
 				// open a storage container
-				StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
+				using StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
 
 				// get the path of the save game file
 				string filepath = Path.Combine(container.Path, NameFromPlayer(idx) + ".sav");
 
 				// open the file, creating it if necessary
-				FileStream stream = File.Open(filepath, FileMode.Create);
+				using FileStream stream = File.Open(filepath, FileMode.Create);
 
 				// convert the object to XML data and put it in the stream
 				XmlSerializer serializer = new XmlSerializer(typeof(CLASS_SAVEDATA));
@@ -224,7 +224,7 @@ namespace LowLevel
 			try
 			{
 				// open a storage container
-				StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
+				using StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
 
 				// get the path of the save game file
 				string filepath = Path.Combine(container.Path, NameFromPlayer(idx) + ".sav");
@@ -240,14 +240,14 @@ namespace LowLevel
 				}
 				
 				// open the file
-				FileStream stream = File.Open(filepath, FileMode.Open, FileAccess.Read);
+				using FileStream stream = File.Open(filepath, FileMode.Open, FileAccess.Read);
 
 				// read the data from the file
 				XmlSerializer serializer = new XmlSerializer(typeof(CLASS_SAVEDATA));
 				data = (CLASS_SAVEDATA)serializer.Deserialize(stream);
 				stream.Close();
-				// A throw skips these closes; any exception, including malformed XML, gives null
-				// so the caller recreates defaults.
+				// A throw skips these closes, and the using declarations close the stream and
+				// container instead; any exception, including malformed XML, gives null.
 				container.Dispose();
 			}
 			catch
@@ -269,7 +269,7 @@ namespace LowLevel
 			try
 			{
 				// open a storage container
-				StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
+				using StorageContainer container = device.OpenContainer("Fendevia Series - 02 SWAP!");
 
 				// get the path of the save game file
 				string filepath = Path.Combine(container.Path, NameFromPlayer(idx) + ".sav");

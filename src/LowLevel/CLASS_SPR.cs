@@ -330,7 +330,7 @@ namespace LowLevel
 		{
 			if ((m_sprFlg & _flg) != 0)
 			{
-				m_sprFlg -= _flg;
+				m_sprFlg &= ~_flg;
 			}
 		}
 
@@ -474,12 +474,14 @@ namespace LowLevel
 				if (m_sprEftFadeInc > 0 && m_sprEftFadeAlphaCur > 255)
 				{
 					m_sprEftFadeAlphaCur = 255;
+					m_sprRGBA.A = (Byte)m_sprEftFadeAlphaCur;
 					m_sprEftFadeInc = 0;
 					m_sprEftFadeOn = false;
 				}
 				else if (m_sprEftFadeInc < 0 && m_sprEftFadeAlphaCur < 0)
 				{
 					m_sprEftFadeAlphaCur = 0;
+					m_sprRGBA.A = (Byte)m_sprEftFadeAlphaCur;
 					m_sprEftFadeInc = 0;
 					m_sprEftFadeOn = false;
 				}
@@ -543,7 +545,7 @@ namespace LowLevel
 			SpriteEffects flip = SpriteEffects.None;
 
 			// to reset RenderState changed by SpriteBatch.End()
-			m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+			m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
 
 			if ((m_sprFlg & FLG_GPH.AUTOPLAY) != 0)
 			{

@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
@@ -62,6 +63,12 @@ namespace Puzzle.Tests
             Assert.Equal(777, lu.m_savHighscore);
             Assert.True(lu.m_savChallenges[5]);
             Assert.Equal(CPUCHChallenges.m_challengesNb, lu.m_savChallenges.Length);
+
+            // An unreadable save reads as none, and the next save writes over it
+            File.WriteAllText(Path.Combine(SaveFolder, "Fendevia Series - 02 SWAP!", "Not_Signed_In.sav"), "<");
+            Assert.Null(CLASS_SAVE.DoLoadGame(new StorageDevice(), PlayerIndex.One));
+            CLASS_SAVE.Ark_SavSave();
+            Assert.Equal(777, CLASS_SAVE.DoLoadGame(new StorageDevice(), PlayerIndex.One).m_savHighscore);
         }
 
         [Fact]

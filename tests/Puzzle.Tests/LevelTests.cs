@@ -137,6 +137,18 @@ namespace Puzzle.Tests
             Assert.Equal(droite, m_briques[m_lignes - 1, 3].m_type);
             Assert.Equal(gauche, m_briques[m_lignes - 1, 4].m_type);
             Assert.Equal(new Vector2(4, m_lignes - 1), Get<Vector2>(m_grille, "m_curseurPos"));
+
+            // Sent along the other axis mid-slide, a brick still reaches its cell
+            CPUGABrique brique = new CPUGABrique();
+            brique.CPUGABrique_CreateBrique(2, 3, PU_GAME_BRIQUE_TYPE.N_BLEUE);
+            brique.CPUGABrique_MoveTo(4, 2, 0.2f);
+            brique.CPUGABrique_Process();
+            brique.CPUGABrique_MoveTo(4, 3, 0.2f);
+            for (int i = 0; i < 20; i++)
+            {
+                brique.CPUGABrique_Process();
+            }
+            Assert.Equal(0, brique.m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_MOVING_GRILLE);
         }
 
         [Fact]

@@ -115,6 +115,54 @@ namespace Puzzle.Tests
             // Not in the mask: the reference's own
             Assert.Equal(CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_LUCKY].m_genSpeedMin, gen.m_genSpeedMin);
             Assert.NotEqual((FLG_GEN)0, gen.m_genFlg & FLG_GEN.ACTIVE);
+
+            // Along the way, generator 0 is a sub-generator like any other
+            CLASS_PARTICULE.Ark_PartStopAll();
+            CLASS_GEN reference = CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_GREAT];
+            reference.m_genRecInterIdx = 0;
+            reference.m_genRecInter = CLASS_PARTICULE.m_partGenerator[0];
+            reference.m_genRecInterNb = 1;
+            try
+            {
+                CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_GREAT).Ark_GenSetCoordXY(640, 360);
+                Process(3);
+                Assert.Contains(CLASS_PARTICULE.m_partGenerator[0].m_genBoul, b => !b.Ark_BoulIsFree());
+            }
+            finally
+            {
+                reference.m_genRecInterIdx = -1;
+                reference.m_genRecInter = null;
+                reference.m_genRecInterNb = 0;
+            }
+        }
+
+        static double Heading(CLASS_BOUL boul)
+        {
+            return MathHelper.ToDegrees((float)Math.Atan2(-boul.m_boulGph.m_gphVectY, boul.m_boulGph.m_gphVectX));
+        }
+
+        [Fact]
+        public void HomingParticlesSpreadAroundTheirTargetAndStartTheirChildAlongIt()
+        {
+            Open(PU_STATE.TITLE, g => new Title.PU_Title(g));
+            CLASS_GEN gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.TXT_SCORE);
+            // The target straight above: 90 degrees, and a spread of 90 around it
+            gen.Ark_GenSetCoordXY(640, 500);
+            gen.m_genGphTarget = new CLASS_FNT(null, TheGame.Content, TheGame.m_spriteBatch) { m_fntX = 640, m_fntY = 100 };
+            gen.m_genText = "+10";
+            gen.m_genSpeedMin = 1;
+            gen.m_genRndAngle = 90;
+            gen.m_genBoulItNb = 8;
+            gen.m_genRecStartIdx = (short)PU_GENERATOR.COMMENT_GREAT;
+            gen.m_genRecStart = CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.COMMENT_GREAT];
+            gen.m_genRecStartMask = (ushort)MSK_RECURS.ANGLE;
+            Process(2);
+
+            double[] caps = CLASS_PARTICULE.m_partGenerator[(int)PU_GENERATOR.TXT_SCORE].m_genBoul.Where(b => !b.Ark_BoulIsFree()).Select(Heading).ToArray();
+            Assert.Equal(8, caps.Length);
+            Assert.All(caps, cap => Assert.InRange(cap, 44, 136));
+            Assert.True(caps.Max() - caps.Min() > 1);
+            Assert.InRange(Heading(Live((int)PU_GENERATOR.COMMENT_GREAT)), 44, 136);
         }
     }
 }

@@ -167,11 +167,11 @@ namespace Puzzle.Jeu
             }
 
             // Calcul du vecteur de dÃĐplacement
-            m_moveVect.X = (m_movePosDest.X - m_grillePos.X) > 0 ? _speed : ((m_movePosDest.X - m_grillePos.X) < 0 ? -_speed : 0);
+            m_moveVect.X = (m_movePosDest.X - m_movePosCur.X) > 0 ? _speed : ((m_movePosDest.X - m_movePosCur.X) < 0 ? -_speed : 0);
             // Each axis steps by a fixed _speed in grid units toward the destination, or 0 when
             // already aligned. A diagonal move therefore covers both axes at the same rate and
             // ends on one axis first.
-            m_moveVect.Y = (m_movePosDest.Y - m_grillePos.Y) > 0 ? _speed : ((m_movePosDest.Y - m_grillePos.Y) < 0 ? -_speed : 0);
+            m_moveVect.Y = (m_movePosDest.Y - m_movePosCur.Y) > 0 ? _speed : ((m_movePosDest.Y - m_movePosCur.Y) < 0 ? -_speed : 0);
 
             // Valider le dÃĐplacement
             m_grillePos.X = m_movePosDest.X;

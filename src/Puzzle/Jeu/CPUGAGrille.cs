@@ -84,8 +84,9 @@ namespace Puzzle.Jeu
 			get
 			{
 				// Progress is the base percentage of the current tier plus its share of the step,
-				// scaled by how much of the tier's score has been earned. For example, with base
-				// 20, step 10, 500 of 1000 points: 20 + 10 * 0.5 * 100.
+				// scaled by how much of the tier's score has been earned. The step is a fraction
+				// (0.1 for 10 tiers), so with base 20 and 500 of 1000 points: 20 + 0.1 * 0.5 * 100
+				// = 25.
 				return m_paliers.m_pourcentAvancement + m_paliers.m_pourcentStep * (m_score - m_palierLastScore) / m_paliers.m_palier.palScoreNextPalier * 100.0f;
 			}
 		}
@@ -1396,7 +1397,7 @@ namespace Puzzle.Jeu
 			}
 
 			// Zone non trouvée : on prend celle des lignes combo
-			if(lLigneMin == m_lignesActivesNb || lLigneMax == -1 || lColonneMin == PU_GAME_GRILLE_COLUMN_NB || lColonneMax == -1)
+			if(lLigneMin > lLigneMax || lColonneMin > lColonneMax)
 			{
 				lLigneMin = lComboHLigneMin;
 				lLigneMax = lComboHLigneMax;

@@ -83,6 +83,7 @@ namespace Puzzle.Start
             }
             else if (CLASS_SAVE.m_initOk == true)
             {
+                LowLevel.CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
                 m_startState = PUST_STATE.FADE;
             }
         }
