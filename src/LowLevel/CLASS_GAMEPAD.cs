@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 
 namespace LowLevel
 {
@@ -16,7 +17,7 @@ namespace LowLevel
 		public static CLASS_GAMEPAD m_gpad;
 		
 		/// <summary>
-		/// Indexed by (int)GAMEPAD_BUTTON, so the enum must stay within the 18 slots allocated below.
+		/// Indexed by (int)GAMEPAD_BUTTON, one slot per button up to NB.
 		/// </summary>
 		public GAMEPAD_STATE[] m_gpadButtons;
 		/// <summary>
@@ -41,8 +42,8 @@ namespace LowLevel
 		{
 			m_gpad = this;
 			
-			m_gpadButtons = new GAMEPAD_STATE[18];
-			m_gpadButtonsPressedTimer = new int[18];
+			m_gpadButtons = new GAMEPAD_STATE[(int)GAMEPAD_BUTTON.NB];
+			m_gpadButtonsPressedTimer = new int[(int)GAMEPAD_BUTTON.NB];
 			
 			m_gpadBoutonStart = new bool[4];
 			m_gpadBoutonBack = new bool[4];
@@ -57,7 +58,7 @@ namespace LowLevel
 		{
 			// Starting every button at UP with timer -1 makes the first frame a key is held report
 			// PUSH with timer 0.
-			for(short _i = 0 ; _i < 18 ; _i++)
+			for(short _i = 0 ; _i < (int)GAMEPAD_BUTTON.NB ; _i++)
 			{
 				m_gpadButtons[_i] = GAMEPAD_STATE.UP;
 				m_gpadButtonsPressedTimer[_i] = -1;
@@ -112,10 +113,10 @@ namespace LowLevel
 		
 		public override void Update(GameTime gameTime)
 		{
-			Microsoft.Xna.Framework.Input.KeyboardState _keyboardState = Microsoft.Xna.Framework.Input.Keyboard.GetState();
+			KeyboardState _keyboardState = Keyboard.GetState();
 			// Before selection m_gpadPlayerIndex still holds its default (PlayerIndex.One); this
 			// read is replaced per controller in the else branch.
-			Microsoft.Xna.Framework.Input.GamePadState _pad = Microsoft.Xna.Framework.Input.GamePad.GetState(m_gpadPlayerIndex);
+			GamePadState _pad = GamePad.GetState(m_gpadPlayerIndex);
 			
 			// Every block below follows the same rule: UP becomes PUSH for exactly one frame, then
 			// DOWN while held, and release resets to UP with timer -1. Keyboard keys, D-pad and
@@ -125,9 +126,9 @@ namespace LowLevel
 				/******************
 				* Touche de gauche
 				******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left) ||
+				if(_keyboardState.IsKeyDown(Keys.Left) ||
 				(_pad.ThumbSticks.Left.X < -0.5f) ||
-				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadLeft)))
+				(_pad.IsButtonDown(Buttons.DPadLeft)))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] == GAMEPAD_STATE.UP)
 						m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] = GAMEPAD_STATE.PUSH;
@@ -145,9 +146,9 @@ namespace LowLevel
 				/*******************
 				* Touche de droite
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right) ||
+				if(_keyboardState.IsKeyDown(Keys.Right) ||
 				(_pad.ThumbSticks.Left.X > 0.5f) ||
-				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadRight)))
+				(_pad.IsButtonDown(Buttons.DPadRight)))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] == GAMEPAD_STATE.UP)
 						m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] = GAMEPAD_STATE.PUSH;
@@ -165,9 +166,9 @@ namespace LowLevel
 				/*****************
 				* Touche du haut
 				*****************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Up) ||
+				if(_keyboardState.IsKeyDown(Keys.Up) ||
 				(_pad.ThumbSticks.Left.Y > 0.5f) ||
-				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadUp)))
+				(_pad.IsButtonDown(Buttons.DPadUp)))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] == GAMEPAD_STATE.UP)
 						m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] = GAMEPAD_STATE.PUSH;
@@ -185,9 +186,9 @@ namespace LowLevel
 				/********************
 				* Touche du bas
 				********************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Down) ||
+				if(_keyboardState.IsKeyDown(Keys.Down) ||
 				(_pad.ThumbSticks.Left.Y < -0.5f) ||
-				(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.DPadDown)))
+				(_pad.IsButtonDown(Buttons.DPadDown)))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] == GAMEPAD_STATE.UP)
 						m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] = GAMEPAD_STATE.PUSH;
@@ -206,8 +207,8 @@ namespace LowLevel
 				* Stick droit vers
 				* la gauche
 				*********************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad4) ||
-				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.S) ||
+				if(_keyboardState.IsKeyDown(Keys.NumPad4) ||
+				_keyboardState.IsKeyDown(Keys.S) ||
 				(_pad.ThumbSticks.Right.X < -0.5f))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RLEFT] == GAMEPAD_STATE.UP)
@@ -227,8 +228,8 @@ namespace LowLevel
 				* Stick droit vers
 				* la droite
 				*********************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad6) ||
-				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.F) ||
+				if(_keyboardState.IsKeyDown(Keys.NumPad6) ||
+				_keyboardState.IsKeyDown(Keys.F) ||
 				(_pad.ThumbSticks.Right.X > 0.5f))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RRIGHT] == GAMEPAD_STATE.UP)
@@ -248,8 +249,8 @@ namespace LowLevel
 				* Stick droit vers
 				* le haut
 				******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad8) ||
-				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.E) ||
+				if(_keyboardState.IsKeyDown(Keys.NumPad8) ||
+				_keyboardState.IsKeyDown(Keys.E) ||
 				(_pad.ThumbSticks.Right.Y > 0.5f))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RUP] == GAMEPAD_STATE.UP)
@@ -269,8 +270,8 @@ namespace LowLevel
 				* Stick droit vers
 				* le bas
 				******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.NumPad2) ||
-				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.D) ||
+				if(_keyboardState.IsKeyDown(Keys.NumPad2) ||
+				_keyboardState.IsKeyDown(Keys.D) ||
 				(_pad.ThumbSticks.Right.Y < -0.5f))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RDOWN] == GAMEPAD_STATE.UP)
@@ -289,8 +290,8 @@ namespace LowLevel
 				/***********************
 				* Touche A
 				***********************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.A) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.A))
+				if(_keyboardState.IsKeyDown(Keys.A) ||
+				_pad.IsButtonDown(Buttons.A))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.A] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.A] = GAMEPAD_STATE.PUSH;
@@ -308,8 +309,8 @@ namespace LowLevel
 				/*****************************
 				* Touche B
 				*****************************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.B) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.B))
+				if(_keyboardState.IsKeyDown(Keys.B) ||
+				_pad.IsButtonDown(Buttons.B))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.B] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.B] = GAMEPAD_STATE.PUSH;
@@ -327,8 +328,8 @@ namespace LowLevel
 				/*******************
 				* Touche X
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.X) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.X))
+				if(_keyboardState.IsKeyDown(Keys.X) ||
+				_pad.IsButtonDown(Buttons.X))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.X] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.X] = GAMEPAD_STATE.PUSH;
@@ -346,8 +347,8 @@ namespace LowLevel
 				/*******************
 				* Touche Y
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Y) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Y))
+				if(_keyboardState.IsKeyDown(Keys.Y) ||
+				_pad.IsButtonDown(Buttons.Y))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.Y] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.Y] = GAMEPAD_STATE.PUSH;
@@ -366,12 +367,12 @@ namespace LowLevel
 				* Gâchettes et
 				* boutons de tranche
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
-				_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageUp) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftTrigger) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightTrigger))
+				if(_keyboardState.IsKeyDown(Keys.PageDown) ||
+				_keyboardState.IsKeyDown(Keys.PageUp) ||
+				_pad.IsButtonDown(Buttons.LeftShoulder) ||
+				_pad.IsButtonDown(Buttons.RightShoulder) ||
+				_pad.IsButtonDown(Buttons.LeftTrigger) ||
+				_pad.IsButtonDown(Buttons.RightTrigger))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.TRIGGER] = GAMEPAD_STATE.PUSH;
@@ -390,8 +391,8 @@ namespace LowLevel
 				* Bouton de tranche
 				* gauche
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageUp) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.LeftShoulder))
+				if(_keyboardState.IsKeyDown(Keys.PageUp) ||
+				_pad.IsButtonDown(Buttons.LeftShoulder))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.LB] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.LB] = GAMEPAD_STATE.PUSH;
@@ -410,8 +411,8 @@ namespace LowLevel
 				* Bouton de tranche
 				* droit
 				*******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.PageDown) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.RightShoulder))
+				if(_keyboardState.IsKeyDown(Keys.PageDown) ||
+				_pad.IsButtonDown(Buttons.RightShoulder))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.RB] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.RB] = GAMEPAD_STATE.PUSH;
@@ -429,8 +430,8 @@ namespace LowLevel
 				/******************
 				* Touche de start
 				******************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Space) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Start))
+				if(_keyboardState.IsKeyDown(Keys.Space) ||
+				_pad.IsButtonDown(Buttons.Start))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.START] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.START] = GAMEPAD_STATE.PUSH;
@@ -448,8 +449,8 @@ namespace LowLevel
 				/*****************
 				* Touche de pause
 				*****************/
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Escape) ||
-				_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Back))
+				if(_keyboardState.IsKeyDown(Keys.Escape) ||
+				_pad.IsButtonDown(Buttons.Back))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.BACK] = GAMEPAD_STATE.PUSH;
@@ -467,7 +468,7 @@ namespace LowLevel
 				/*********************************
 				* Big Button
 				*********************************/
-				if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.BigButton))
+				if(_pad.IsButtonDown(Buttons.BigButton))
 				{
 					if(m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] == GAMEPAD_STATE.UP)
 					   m_gpadButtons[(int)GAMEPAD_BUTTON.BUMP] = GAMEPAD_STATE.PUSH;
@@ -489,30 +490,30 @@ namespace LowLevel
 			}
 			else
 			{
-				Microsoft.Xna.Framework.Input.GamePadCapabilities _gamePadCapabilities;
+				GamePadCapabilities _gamePadCapabilities;
 				
 				for(int _i = 0 ; _i < 4 ; _i++)
 				{
-					_gamePadCapabilities = Microsoft.Xna.Framework.Input.GamePad.GetCapabilities((PlayerIndex)_i);
+					_gamePadCapabilities = GamePad.GetCapabilities((PlayerIndex)_i);
 					
 					// Guitar-type controllers are excluded from taking control: their Start/Back
 					// flags are forced false.
-					if((_gamePadCapabilities.GamePadType == Microsoft.Xna.Framework.Input.GamePadType.Guitar) ||
-					(_gamePadCapabilities.GamePadType == Microsoft.Xna.Framework.Input.GamePadType.AlternateGuitar))
+					if((_gamePadCapabilities.GamePadType == GamePadType.Guitar) ||
+					(_gamePadCapabilities.GamePadType == GamePadType.AlternateGuitar))
 					{
 						m_gpadBoutonStart[_i] = false;
 						m_gpadBoutonBack[_i] = false;
 					}
 					else
 					{
-						_pad = Microsoft.Xna.Framework.Input.GamePad.GetState((PlayerIndex)_i);
+						_pad = GamePad.GetState((PlayerIndex)_i);
 						
-						if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Start))
+						if(_pad.IsButtonDown(Buttons.Start))
 							m_gpadBoutonStart[_i] = true;
 						else
 							m_gpadBoutonStart[_i] = false;
 						
-						if(_pad.IsButtonDown(Microsoft.Xna.Framework.Input.Buttons.Back))
+						if(_pad.IsButtonDown(Buttons.Back))
 							m_gpadBoutonBack[_i] = true;
 						else
 							m_gpadBoutonBack[_i] = false;
@@ -521,10 +522,10 @@ namespace LowLevel
 				
 				// Space and Escape stand in for Start and Back on player one, so keyboard play
 				// selects PlayerIndex.One.
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Space))
+				if(_keyboardState.IsKeyDown(Keys.Space))
 					m_gpadBoutonStart[(int)PlayerIndex.One] = true;
 				
-				if(_keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Escape))
+				if(_keyboardState.IsKeyDown(Keys.Escape))
 					m_gpadBoutonBack[(int)PlayerIndex.One] = true;
 			}
 			
