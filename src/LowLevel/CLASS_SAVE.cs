@@ -171,7 +171,7 @@ namespace LowLevel
 			// Profiles that are not signed in all share this file name, so they share one save.
 			string _name = "Not_Signed_In";
 			
-			foreach(Microsoft.Xna.Framework.GamerServices.SignedInGamer _gamer in Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers)
+			foreach(SignedInGamer _gamer in Gamer.SignedInGamers)
 			{
 				if(_gamer.PlayerIndex == player)
 				{

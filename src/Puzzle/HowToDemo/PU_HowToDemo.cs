@@ -1,31 +1,34 @@
+using LowLevel;
+using Microsoft.Xna.Framework;
+
 namespace Puzzle.HowToDemo
 {
     /// <summary>
     /// How-to screen: two pages, each waiting for A, then a fade-out before control goes back to
     /// the game.
     /// </summary>
-    public class PU_HowToDemo : LowLevel.CLASS_GAMECOMPONENT
+    public class PU_HowToDemo : CLASS_GAMECOMPONENT
     {
-        LowLevel.CLASS_SPR[] m_sprHowToScreens;
-        LowLevel.CLASS_SPR m_sprPressA;
+        CLASS_SPR[] m_sprHowToScreens;
+        CLASS_SPR m_sprPressA;
 
         PUHTD_STATE m_howtoState;
 
         int m_timer;
 
-        public PU_HowToDemo(Microsoft.Xna.Framework.Game game)
+        public PU_HowToDemo(Game game)
             : base(game)
         {
             m_howtoState = PUHTD_STATE.SCREEN1;
 
-            m_sprHowToScreens = new LowLevel.CLASS_SPR[2];
+            m_sprHowToScreens = new CLASS_SPR[2];
         }
 
         public override void Initialize()
         {
             m_howtoState = PUHTD_STATE.SCREEN1;
 
-            m_sprHowToScreens[0] = new LowLevel.CLASS_SPR("PU_HowToDemo/PUHTD_demo_01", ((GamePuzzle)base.Game).Content, ((GamePuzzle)base.Game).m_spriteBatch);
+            m_sprHowToScreens[0] = new CLASS_SPR("PU_HowToDemo/PUHTD_demo_01", ((GamePuzzle)Game).Content, ((GamePuzzle)Game).m_spriteBatch);
 
             m_sprHowToScreens[0].Ark_SprRecalcAnim(1280, 720);
 
@@ -33,7 +36,7 @@ namespace Puzzle.HowToDemo
             m_sprHowToScreens[0].m_sprY = 720 * 0.5f;
             m_sprHowToScreens[0].m_sprZ = 999;
 
-            m_sprHowToScreens[1] = new LowLevel.CLASS_SPR("PU_HowToDemo/PUHTD_demo_02", ((GamePuzzle)base.Game).Content, ((GamePuzzle)base.Game).m_spriteBatch);
+            m_sprHowToScreens[1] = new CLASS_SPR("PU_HowToDemo/PUHTD_demo_02", ((GamePuzzle)Game).Content, ((GamePuzzle)Game).m_spriteBatch);
 
             m_sprHowToScreens[1].Ark_SprRecalcAnim(1280, 720);
 
@@ -41,7 +44,7 @@ namespace Puzzle.HowToDemo
             m_sprHowToScreens[1].m_sprY = 720 * 0.5f;
             m_sprHowToScreens[1].m_sprZ = 999;
 
-            m_sprPressA = new LowLevel.CLASS_SPR("PU_HowToDemo/PUHTD_press_A", ((GamePuzzle)base.Game).Content, ((GamePuzzle)base.Game).m_spriteBatch);
+            m_sprPressA = new CLASS_SPR("PU_HowToDemo/PUHTD_press_A", ((GamePuzzle)Game).Content, ((GamePuzzle)Game).m_spriteBatch);
 
             m_sprPressA.m_sprX = 1110;
             m_sprPressA.m_sprY = 615;
@@ -51,7 +54,7 @@ namespace Puzzle.HowToDemo
             // over from earlier cannot skip the page.
             m_timer = 300;
 
-            LowLevel.CLASS_SOUND.Ark_SndPlaySound("MUS_IN_histoire");
+            CLASS_SOUND.Ark_SndPlaySound("MUS_IN_histoire");
 
             base.Initialize();
         }
@@ -64,7 +67,7 @@ namespace Puzzle.HowToDemo
             }
 
             // Selection Menu : A pressé ??
-            if ((m_timer == 0) && (LowLevel.CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)LowLevel.GAMEPAD_BUTTON.A] & LowLevel.GAMEPAD_STATE.PRESSED) != 0)
+            if ((m_timer == 0) && (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 switch (m_howtoState)
                 {
@@ -77,24 +80,24 @@ namespace Puzzle.HowToDemo
                     case PUHTD_STATE.SCREEN2:
                         // Once the state changes to FADE, no more input is read. The screen hands
                         // back AR_GAME only after the fade reports it has finished.
-                        LowLevel.CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
-                        LowLevel.CLASS_SOUND.Ark_SndPlaySound("MUS_vide");
+                        CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
+                        CLASS_SOUND.Ark_SndPlaySound("MUS_vide");
                         m_howtoState = PUHTD_STATE.FADE;
                         break;
                 }
-                LowLevel.CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
+                CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
             }
         }
 
         private void PUHowToDemo_ProcessFade()
         {
-            if (LowLevel.CLASS_MOD_FADE.m_fadeIsFading == false)
+            if (CLASS_MOD_FADE.m_fadeIsFading == false)
             {
-                this.m_retour = LowLevel.PU_RETOUR.AR_GAME;
+                m_retour = PU_RETOUR.AR_GAME;
             }
         }
 
-        public override void Update(Microsoft.Xna.Framework.GameTime gameTime)
+        public override void Update(GameTime gameTime)
         {
             switch (m_howtoState)
             {

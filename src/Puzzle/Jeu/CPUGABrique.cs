@@ -2,16 +2,18 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 
+using LowLevel;
+
 namespace Puzzle.Jeu
 {
     // Classe des briques du jeu
     class CPUGABrique
     {
-        static LowLevel.CLASS_SPR[] m_sprBriquesRef; // Les graphismes rÃ©fÃĐrence
-        static LowLevel.CLASS_SPR m_sprBriqueDisparitionRef; // Effet de disparition rÃĐfÃĐrence
+        static CLASS_SPR[] m_sprBriquesRef; // Les graphismes rÃ©fÃĐrence
+        static CLASS_SPR m_sprBriqueDisparitionRef; // Effet de disparition rÃĐfÃĐrence
 
-        LowLevel.CLASS_SPR[] m_sprBriques; // Les graphismes
-        LowLevel.CLASS_SPR m_sprBriqueDisparition; // Effet de disparition
+        CLASS_SPR[] m_sprBriques; // Les graphismes
+        CLASS_SPR m_sprBriqueDisparition; // Effet de disparition
         public PU_GAME_BRIQUE_TYPE m_type; // Le type
         public Vector2 m_grillePos; // La position sur la grille
         public int m_stateFlg; // Ãtat
@@ -30,7 +32,7 @@ namespace Puzzle.Jeu
         // Constructeur
         public CPUGABrique()
         {
-            m_sprBriques = new LowLevel.CLASS_SPR[11];
+            m_sprBriques = new CLASS_SPR[11];
             m_type = PU_GAME_BRIQUE_TYPE.AUCUNE;
             m_stateFlg = 0;
             m_grillePos.X = 0;
@@ -44,51 +46,51 @@ namespace Puzzle.Jeu
             // make per-brique copies.
             if (m_sprBriquesRef == null)
             {
-                m_sprBriquesRef = new LowLevel.CLASS_SPR[11];
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_bleue", _content, _spriteBatch);
+                m_sprBriquesRef = new CLASS_SPR[11];
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE] = new CLASS_SPR("PU_Game/PUGA_brique_bleue", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_JAUNE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_jaune", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_JAUNE] = new CLASS_SPR("PU_Game/PUGA_brique_jaune", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_JAUNE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_JAUNE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_JAUNE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_ROSE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_rose", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_ROSE] = new CLASS_SPR("PU_Game/PUGA_brique_rose", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_ROSE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_ROSE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_ROSE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VERTE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_verte", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VERTE] = new CLASS_SPR("PU_Game/PUGA_brique_verte", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VERTE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VERTE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VERTE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_violette", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE] = new CLASS_SPR("PU_Game/PUGA_brique_violette", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_bonus_silver", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_silver", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_bonus_gold", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_gold", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_bonus_diamond", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_diamond", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_bonus_treasure", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_treasure", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
                 // Indices 9 and 10 have no named type here; the array size of 11 must cover them.
-                m_sprBriquesRef[9] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_power_eclair", _content, _spriteBatch);
+                m_sprBriquesRef[9] = new CLASS_SPR("PU_Game/PUGA_brique_power_eclair", _content, _spriteBatch);
                 m_sprBriquesRef[9].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[9].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[9].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[10] = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_power_timer", _content, _spriteBatch);
+                m_sprBriquesRef[10] = new CLASS_SPR("PU_Game/PUGA_brique_power_timer", _content, _spriteBatch);
                 m_sprBriquesRef[10].m_sprAnmSpeed = 5f;
-                m_sprBriquesRef[10].Ark_SprResetFlg(LowLevel.FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[10].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
                 // Restarts the shared colour rotation whenever the references are first built.
                 m_briqueAnim = 0;
@@ -97,18 +99,18 @@ namespace Puzzle.Jeu
 
             if (m_sprBriqueDisparitionRef == null)
             {
-                m_sprBriqueDisparitionRef = new LowLevel.CLASS_SPR("PU_Game/PUGA_brique_disparition", _content, _spriteBatch);
+                m_sprBriqueDisparitionRef = new CLASS_SPR("PU_Game/PUGA_brique_disparition", _content, _spriteBatch);
                 m_sprBriqueDisparitionRef.m_sprAnmSpeed = 2f;
             }
 
             // Copier la brique
             for (int i = 0; i < 11; i++)
             {
-                m_sprBriques[i] = new LowLevel.CLASS_SPR(m_sprBriquesRef[i]);
+                m_sprBriques[i] = new CLASS_SPR(m_sprBriquesRef[i]);
                 // Every brique copy draws at depth 900 in the Z sort.
                 m_sprBriques[i].m_sprZ = 900f;
             }
-            m_sprBriqueDisparition = new LowLevel.CLASS_SPR(m_sprBriqueDisparitionRef);
+            m_sprBriqueDisparition = new CLASS_SPR(m_sprBriqueDisparitionRef);
             m_sprBriqueDisparition.m_sprZ = 900f;
         }
 
@@ -184,7 +186,7 @@ namespace Puzzle.Jeu
         // Faire disparaÃŪtre une brique
         public void CPUGABrique_Disappear()
         {
-            LowLevel.CLASS_GEN gen;
+            CLASS_GEN gen;
             Vector2 genSource = Vector2.Zero;
             Vector2 genDest = Vector2.Zero;
 
@@ -200,17 +202,17 @@ namespace Puzzle.Jeu
                 case PU_GAME_BRIQUE_TYPE.N_ROSE:
                 case PU_GAME_BRIQUE_TYPE.N_VERTE:
                 case PU_GAME_BRIQUE_TYPE.N_VIOLETTE:
-                    gen = LowLevel.CLASS_PARTICULE.Ark_PartStartGenerator(0);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(0);
                     // Starts from the on-screen sprite position set by the last Display call, so
                     // Display must have run at least once before Disappear.
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)m_type].m_sprX, m_sprBriques[(int)m_type].m_sprY);
                     // The colour type is passed as the particle frame, so particle frames must
                     // follow the order of the colour values.
                     gen.m_genFrmCur = (short)m_type;
-                    gen.m_genFreqCur = (short)LowLevel.CLASS_TOOLS.m_random.Next(10);
+                    gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.BONUS_MIN:
-                    gen = LowLevel.CLASS_PARTICULE.Ark_PartStartGenerator(6);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(6);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
@@ -220,37 +222,37 @@ namespace Puzzle.Jeu
                     // particles reach the target exactly when they expire. Example: 300 pixels
                     // over 60 ticks gives 5 per tick.
                     gen.m_genSpeedMin = Vector2.Distance(genSource, genDest) / gen.m_genBoulLife;
-                    gen.m_genFreqCur = (short)LowLevel.CLASS_TOOLS.m_random.Next(10);
+                    gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_GOLD:
-                    gen = LowLevel.CLASS_PARTICULE.Ark_PartStartGenerator(4);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(4);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
                     genDest.X = gen.m_genGphTarget.m_gphX;
                     genDest.Y = gen.m_genGphTarget.m_gphY;
                     gen.m_genSpeedMin = Vector2.Distance(genSource, genDest) / gen.m_genBoulLife;
-                    gen.m_genFreqCur = (short)LowLevel.CLASS_TOOLS.m_random.Next(10);
+                    gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_DIAMOND:
-                    gen = LowLevel.CLASS_PARTICULE.Ark_PartStartGenerator(37);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(37);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
                     genDest.X = gen.m_genGphTarget.m_gphX;
                     genDest.Y = gen.m_genGphTarget.m_gphY;
                     gen.m_genSpeedMin = Vector2.Distance(genSource, genDest) / gen.m_genBoulLife;
-                    gen.m_genFreqCur = (short)LowLevel.CLASS_TOOLS.m_random.Next(10);
+                    gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_TREASURE:
-                    gen = LowLevel.CLASS_PARTICULE.Ark_PartStartGenerator(38);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(38);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
                     genDest.X = gen.m_genGphTarget.m_gphX;
                     genDest.Y = gen.m_genGphTarget.m_gphY;
                     gen.m_genSpeedMin = Vector2.Distance(genSource, genDest) / gen.m_genBoulLife;
-                    gen.m_genFreqCur = (short)LowLevel.CLASS_TOOLS.m_random.Next(10);
+                    gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 default: break;
             }

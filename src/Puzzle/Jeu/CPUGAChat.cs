@@ -1,5 +1,9 @@
 using System;
 
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+
 using LowLevel;
 
 
@@ -13,7 +17,7 @@ namespace Puzzle.Jeu {
     /// must match the order loaded in the constructor.
     /// </summary>
     CLASS_SPR[] m_sprChat;
-    Microsoft.Xna.Framework.Vector3 m_sprChatPos;
+    Vector3 m_sprChatPos;
 
     PU_GAME_CHAT_STATE m_state;
     PU_GAME_CHAT_STATE m_stateNext;
@@ -25,7 +29,7 @@ namespace Puzzle.Jeu {
     int m_flipTimerStart;
     int m_happyTimer;
 
-    public CPUGAChat(Microsoft.Xna.Framework.Content.ContentManager _content, Microsoft.Xna.Framework.Graphics.SpriteBatch _spriteBatch) {
+    public CPUGAChat(ContentManager _content, SpriteBatch _spriteBatch) {
       m_sprChat = new CLASS_SPR[8];
       m_sprChat[0] = new CLASS_SPR("PU_Game/PUGA_chat_normal", _content, _spriteBatch);
       m_sprChat[0].m_sprAnmSpeed = 2.0f;
@@ -44,7 +48,7 @@ namespace Puzzle.Jeu {
       m_sprChat[7] = new CLASS_SPR("PU_Game/PUGA_chat_lose", _content, _spriteBatch);
       m_sprChat[7].m_sprAnmSpeed = 2.0f;
 
-      m_sprChatPos = Microsoft.Xna.Framework.Vector3.Zero;
+      m_sprChatPos = Vector3.Zero;
 
       m_state = PU_GAME_CHAT_STATE.NORMAL;
       m_stateNext = m_state;

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using LowLevel;
 using Puzzle.Challenges;
@@ -49,8 +50,8 @@ namespace Puzzle.Jeu
         private CLASS_FNT m_fntChallenge;      // Texte du challenge quand on est en pause
 
         // Sonores
-        private Microsoft.Xna.Framework.Audio.Cue m_sndGachette;
-        private Microsoft.Xna.Framework.Audio.Cue m_sndLaser;
+        private Cue m_sndGachette;
+        private Cue m_sndLaser;
 
 
   

@@ -40,7 +40,7 @@ namespace Puzzle.Logo
             }
             else if (m_timer == 120)
             {
-                LowLevel.CLASS_SOUND.Ark_SndPlaySound("SFX_IN_fendevia");
+                CLASS_SOUND.Ark_SndPlaySound("SFX_IN_fendevia");
             }
         }
 

@@ -63,7 +63,7 @@ namespace Puzzle.Start
                 // The save system is initialised here, and Ark_SavLoad is polled on later updates
                 // until it reports reset or ready.
                 CLASS_SAVE.Ark_SavInit();
-                LowLevel.CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
+                CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
             }
             if (CLASS_GAMEPAD.m_gpad.PressBack())
             {
@@ -83,7 +83,7 @@ namespace Puzzle.Start
             }
             else if (CLASS_SAVE.m_initOk == true)
             {
-                LowLevel.CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
+                CLASS_MOD_FADE.Mod_FadeStartFadeOut(30);
                 m_startState = PUST_STATE.FADE;
             }
         }
@@ -92,7 +92,7 @@ namespace Puzzle.Start
         private void PU_StartProcessFade()
         {
             // The screen only reports done once the fade has finished.
-            if (LowLevel.CLASS_MOD_FADE.m_fadeIsFading == false)
+            if (CLASS_MOD_FADE.m_fadeIsFading == false)
             {
                 m_retour = PU_RETOUR.RETOUR;
             }
