@@ -9,30 +9,30 @@ namespace Puzzle.Jeu
     // Classe des briques du jeu
     class CPUGABrique
     {
-        static CLASS_SPR[] m_sprBriquesRef; // Les graphismes rÃ©fÃĐrence
-        static CLASS_SPR m_sprBriqueDisparitionRef; // Effet de disparition rÃĐfÃĐrence
+        static CLASS_SPR[] m_sprBriquesRef; // Les graphismes référence
+        static CLASS_SPR m_sprBriqueDisparitionRef; // Effet de disparition référence
 
         CLASS_SPR[] m_sprBriques; // Les graphismes
         CLASS_SPR m_sprBriqueDisparition; // Effet de disparition
         public PU_GAME_BRIQUE_TYPE m_type; // Le type
         public Vector2 m_grillePos; // La position sur la grille
-        public int m_stateFlg; // Ãtat
+        public int m_stateFlg; // État
         // Bits of m_stateFlg, as PU_GAME_BRIQUE_STATE numbers them
         public const int PU_GAME_BRIQUE_FLAG_ACTIVE = (int)PU_GAME_BRIQUE_STATE.ACTIVE;
         public const int PU_GAME_BRIQUE_FLAG_MOVING_GRILLE = (int)PU_GAME_BRIQUE_STATE.MOVE;
         public const int PU_GAME_BRIQUE_FLAG_TRAITEMENT = (int)PU_GAME_BRIQUE_STATE.DISAPPEAR;
         public const int PU_GAME_BRIQUE_FLAG_DISP_RECURS = (int)PU_GAME_BRIQUE_STATE.SCORE_COMPTE;
 
-        Vector2 m_movePosDest; // Destinaton lors du dÃĐplacement
-        Vector2 m_movePosCur; // Position en cours lors du dÃĐplacement
-        Vector2 m_moveVect; // Vecteur de dÃĐplacement
+        Vector2 m_movePosDest; // Destinaton lors du déplacement
+        Vector2 m_movePosCur; // Position en cours lors du déplacement
+        Vector2 m_moveVect; // Vecteur de déplacement
 
         static int m_briqueAnim = 0, m_briqueAnimTimer = 0; // Anim des briques
 
         // Constructeur
         public CPUGABrique()
         {
-            m_sprBriques = new CLASS_SPR[11];
+            m_sprBriques = new CLASS_SPR[(int)PU_GAME_BRIQUE.TYPE_NB];
             m_type = PU_GAME_BRIQUE_TYPE.AUCUNE;
             m_stateFlg = 0;
             m_grillePos.X = 0;
@@ -46,7 +46,7 @@ namespace Puzzle.Jeu
             // make per-brique copies.
             if (m_sprBriquesRef == null)
             {
-                m_sprBriquesRef = new CLASS_SPR[11];
+                m_sprBriquesRef = new CLASS_SPR[(int)PU_GAME_BRIQUE.TYPE_NB];
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE] = new CLASS_SPR("PU_Game/PUGA_brique_bleue", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE].m_sprAnmSpeed = 5;
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_BLEUE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
@@ -67,9 +67,9 @@ namespace Puzzle.Jeu
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE].m_sprAnmSpeed = 5;
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.N_VIOLETTE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_silver", _content, _spriteBatch);
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_SILVER] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_silver", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_SILVER].m_sprAnmSpeed = 5;
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_SILVER].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD] = new CLASS_SPR("PU_Game/PUGA_brique_bonus_gold", _content, _spriteBatch);
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprAnmSpeed = 5;
@@ -83,14 +83,13 @@ namespace Puzzle.Jeu
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprAnmSpeed = 5;
                 m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                // Indices 9 and 10 have no named type here; the array size of 11 must cover them.
-                m_sprBriquesRef[9] = new CLASS_SPR("PU_Game/PUGA_brique_power_eclair", _content, _spriteBatch);
-                m_sprBriquesRef[9].m_sprAnmSpeed = 5;
-                m_sprBriquesRef[9].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR] = new CLASS_SPR("PU_Game/PUGA_brique_power_eclair", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR].m_sprAnmSpeed = 5;
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
-                m_sprBriquesRef[10] = new CLASS_SPR("PU_Game/PUGA_brique_power_timer", _content, _spriteBatch);
-                m_sprBriquesRef[10].m_sprAnmSpeed = 5f;
-                m_sprBriquesRef[10].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_TIMER] = new CLASS_SPR("PU_Game/PUGA_brique_power_timer", _content, _spriteBatch);
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_TIMER].m_sprAnmSpeed = 5f;
+                m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_TIMER].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
                 // Restarts the shared colour rotation whenever the references are first built.
                 m_briqueAnim = 0;
@@ -104,7 +103,7 @@ namespace Puzzle.Jeu
             }
 
             // Copier la brique
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < (int)PU_GAME_BRIQUE.TYPE_NB; i++)
             {
                 m_sprBriques[i] = new CLASS_SPR(m_sprBriquesRef[i]);
                 // Every brique copy draws at depth 900 in the Z sort.
@@ -120,7 +119,7 @@ namespace Puzzle.Jeu
             // While a slide is running, shift its current and destination points by the same
             // offset as the grid cell, so the slide keeps its shape relative to the new origin.
             // Example: grid (2,3) moving to (2,4), SetPos(5,3) gives destination (5,4).
-            if ((m_stateFlg & 16) != 0)
+            if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_MOVING_GRILLE) != 0)
             {
                 m_movePosCur.X += (_x - m_grillePos.X);
                 m_movePosCur.Y += (_y - m_grillePos.Y);
@@ -132,18 +131,18 @@ namespace Puzzle.Jeu
             m_grillePos.Y = _y;
         }
 
-        // Obtenir les coordonnÃĐes Ã  l'ÃĐcran
+        // Obtenir les coordonnées à l'écran
         public Vector2 CPUGABrique_GetScreenPos(float _xRef, float _yRef)
         {
             Vector2 pos = Vector2.Zero;
-            pos.X = _xRef + m_grillePos.X * 64;
+            pos.X = _xRef + m_grillePos.X * (int)PU_GAME_BRIQUE.PX_LARGEUR;
             // One grid cell is 64 pixels. Example: cell (2,3) with origin (100,50) gives
             // (228,242).
-            pos.Y = _yRef + (m_grillePos.Y * 64);
+            pos.Y = _yRef + (m_grillePos.Y * (int)PU_GAME_BRIQUE.PX_HAUTEUR);
             return pos;
         }
 
-        // CrÃĐÃĐr une brique
+        // Créér une brique
         public void CPUGABrique_CreateBrique(float _x, float _y, PU_GAME_BRIQUE_TYPE _type)
         {
             CPUGABrique_SetPos(_x, _y);
@@ -153,14 +152,14 @@ namespace Puzzle.Jeu
 
         }
 
-        // DÃĐplacer une brique vers une position
+        // Déplacer une brique vers une position
         public void CPUGABrique_MoveTo(int _ligne, int _colonne, float _speed)
         {
             m_movePosDest.X = _colonne;
             m_movePosDest.Y = _ligne;
 
-            // Si pas dÃĐjÃ  en train de bouger, mettre Ã  la position actuelle
-            if ((m_stateFlg & 16) == 0)
+            // Si pas déjà en train de bouger, mettre à la position actuelle
+            if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_MOVING_GRILLE) == 0)
             {
                 // A move issued during another move keeps the current in-between point, so the
                 // brique continues from where it is drawn instead of snapping back.
@@ -168,22 +167,22 @@ namespace Puzzle.Jeu
                 m_movePosCur.Y = m_grillePos.Y;
             }
 
-            // Calcul du vecteur de dÃĐplacement
+            // Calcul du vecteur de déplacement
             m_moveVect.X = (m_movePosDest.X - m_movePosCur.X) > 0 ? _speed : ((m_movePosDest.X - m_movePosCur.X) < 0 ? -_speed : 0);
             // Each axis steps by a fixed _speed in grid units toward the destination, or 0 when
             // already aligned. A diagonal move therefore covers both axes at the same rate and
             // ends on one axis first.
             m_moveVect.Y = (m_movePosDest.Y - m_movePosCur.Y) > 0 ? _speed : ((m_movePosDest.Y - m_movePosCur.Y) < 0 ? -_speed : 0);
 
-            // Valider le dÃĐplacement
+            // Valider le déplacement
             m_grillePos.X = m_movePosDest.X;
             m_grillePos.Y = m_movePosDest.Y;
 
-            // Mettre l'ÃĐtat de dÃĐplacement
-            m_stateFlg |= 16;
+            // Mettre l'état de déplacement
+            m_stateFlg |= PU_GAME_BRIQUE_FLAG_MOVING_GRILLE;
         }
 
-        // Faire disparaÃŪtre une brique
+        // Faire disparaître une brique
         public void CPUGABrique_Disappear()
         {
             CLASS_GEN gen;
@@ -193,7 +192,7 @@ namespace Puzzle.Jeu
             // Restart the vanishing animation from its first frame; Process deletes the brique
             // when it reaches the last frame.
             m_sprBriqueDisparition.Ark_SprSetAnim(m_sprBriqueDisparition.m_sprAnmSpeed, 0, 0, -1, -1);
-            m_stateFlg |= 32;
+            m_stateFlg |= PU_GAME_BRIQUE_FLAG_TRAITEMENT;
 
             switch (m_type)
             {
@@ -202,7 +201,7 @@ namespace Puzzle.Jeu
                 case PU_GAME_BRIQUE_TYPE.N_ROSE:
                 case PU_GAME_BRIQUE_TYPE.N_VERTE:
                 case PU_GAME_BRIQUE_TYPE.N_VIOLETTE:
-                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(0);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.BRIQUE_N_DISP);
                     // Starts from the on-screen sprite position set by the last Display call, so
                     // Display must have run at least once before Disappear.
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)m_type].m_sprX, m_sprBriques[(int)m_type].m_sprY);
@@ -211,9 +210,9 @@ namespace Puzzle.Jeu
                     gen.m_genFrmCur = (short)m_type;
                     gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
-                case PU_GAME_BRIQUE_TYPE.BONUS_MIN:
-                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(6);
-                    gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].m_sprY);
+                case PU_GAME_BRIQUE_TYPE.B_SILVER:
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.BRIQUE_B_SILVER_DISP);
+                    gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_SILVER].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_SILVER].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
                     genDest.X = gen.m_genGphTarget.m_gphX;
@@ -225,7 +224,7 @@ namespace Puzzle.Jeu
                     gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_GOLD:
-                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(4);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.BRIQUE_B_GOLD_DISP);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
@@ -235,7 +234,7 @@ namespace Puzzle.Jeu
                     gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_DIAMOND:
-                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(37);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.BRIQUE_B_DIAMOND_DISP);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
@@ -245,7 +244,7 @@ namespace Puzzle.Jeu
                     gen.m_genFreqCur = (short)CLASS_TOOLS.m_random.Next(10);
                     break;
                 case PU_GAME_BRIQUE_TYPE.B_TREASURE:
-                    gen = CLASS_PARTICULE.Ark_PartStartGenerator(38);
+                    gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.BRIQUE_B_TREASURE_DISP);
                     gen.Ark_GenSetCoordXY(m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprX, m_sprBriques[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].m_sprY);
                     genSource.X = gen.m_genCoordX;
                     genSource.Y = gen.m_genCoordY;
@@ -258,7 +257,7 @@ namespace Puzzle.Jeu
             }
         }
 
-        // EnlÃĻver la brique
+        // Enlèver la brique
         public void CPUGABrique_Delete()
         {
             // Clearing the type makes Display draw nothing for this slot.
@@ -297,24 +296,24 @@ namespace Puzzle.Jeu
                     m_briqueAnim++;
                     // Only indices 0 to 4 rotate, one colour animating at a time; the bonus and
                     // power sprites animate every call below.
-                    if (m_briqueAnim > 4)
+                    if (m_briqueAnim > (int)PU_GAME_BRIQUE_TYPE.NORMAL_MAX)
                         m_briqueAnim = 0;
                 }
             }
 
-            m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.BONUS_MIN].Ark_SprAnimPlay();
+            m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_SILVER].Ark_SprAnimPlay();
             m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_GOLD].Ark_SprAnimPlay();
             m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_DIAMOND].Ark_SprAnimPlay();
             m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.B_TREASURE].Ark_SprAnimPlay();
-            m_sprBriquesRef[9].Ark_SprAnimPlay();
-            m_sprBriquesRef[10].Ark_SprAnimPlay();
+            m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR].Ark_SprAnimPlay();
+            m_sprBriquesRef[(int)PU_GAME_BRIQUE_TYPE.P_TIMER].Ark_SprAnimPlay();
         }
 
         // Processus des briques
         public void CPUGABrique_Process()
         {
-            // DÃĐplacement des briques
-            if ((m_stateFlg & 16) != 0)
+            // Déplacement des briques
+            if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_MOVING_GRILLE) != 0)
             {
                 // Deplacement en X
                 m_movePosCur.X += m_moveVect.X;
@@ -330,19 +329,19 @@ namespace Puzzle.Jeu
                 if (m_moveVect.Y < 0 && m_movePosCur.Y < m_movePosDest.Y)
                     m_movePosCur.Y = m_movePosDest.Y;
 
-                // Si fini de se dÃĐplacer, on arrÃŠte
+                // Si fini de se déplacer, on arrête
                 if(m_movePosCur.X == m_movePosDest.X && m_movePosCur.Y == m_movePosDest.Y)
                 {
-                    // Clears only bit 16, and only because this branch runs when that bit is set;
-                    // subtraction would corrupt the flags if it ran with bit 16 clear. Bit 32 is
-                    // never tested while bit 16 is set, so a brique told to disappear mid-slide
-                    // finishes the slide first.
-                    m_stateFlg -= 16;
+                    // Clears only the moving bit, and only because this branch runs when that bit
+                    // is set; subtraction would corrupt the flags if it ran with the bit clear. The
+                    // vanishing bit is never tested while the moving bit is set, so a brique told to
+                    // disappear mid-slide finishes the slide first.
+                    m_stateFlg -= PU_GAME_BRIQUE_FLAG_MOVING_GRILLE;
                 }
             }
 
             // Disparition des briques
-            else if((m_stateFlg & 32) != 0)
+            else if((m_stateFlg & PU_GAME_BRIQUE_FLAG_TRAITEMENT) != 0)
             {
                 // Si fini, on supprime la brique
                 if(m_sprBriqueDisparition.m_sprFrmCur == m_sprBriqueDisparition.m_sprFrmNb - 1)
@@ -357,7 +356,7 @@ namespace Puzzle.Jeu
         {
             Vector2 pos = CPUGABrique_GetScreenPos(_xRef, _yRef);
 
-            if ((m_stateFlg & 32) != 0)
+            if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_TRAITEMENT) != 0)
             {
                 m_sprBriqueDisparition.m_sprX = pos.X;
                 m_sprBriqueDisparition.m_sprY = pos.Y;
@@ -370,17 +369,17 @@ namespace Puzzle.Jeu
                     case PU_GAME_BRIQUE_TYPE.AUCUNE:
                         break;
                     default:
-                        if ((m_stateFlg & 16) != 0)
+                        if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_MOVING_GRILLE) != 0)
                         {
                             // Mid-slide, the position comes from the fractional slide point
                             // instead of the cell already reached.
-                            pos.X = _xRef + m_movePosCur.X * 64;
-                            pos.Y = _yRef + (m_movePosCur.Y * 64);
+                            pos.X = _xRef + m_movePosCur.X * (int)PU_GAME_BRIQUE.PX_LARGEUR;
+                            pos.Y = _yRef + (m_movePosCur.Y * (int)PU_GAME_BRIQUE.PX_HAUTEUR);
                         }
 
                         m_sprBriques[(int)m_type].m_sprX = pos.X;
                         m_sprBriques[(int)m_type].m_sprY = pos.Y;
-                        if ((m_stateFlg & 1) != 0)
+                        if ((m_stateFlg & PU_GAME_BRIQUE_FLAG_ACTIVE) != 0)
                             m_sprBriques[(int)m_type].m_sprRGBAHexa = 0xFFFFFF00u + m_sprBriques[(int)m_type].m_sprRGBA.A;
                         else
                             m_sprBriques[(int)m_type].m_sprRGBAHexa = 0x77777700u + m_sprBriques[(int)m_type].m_sprRGBA.A;
