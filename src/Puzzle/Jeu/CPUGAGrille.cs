@@ -107,7 +107,7 @@ namespace Puzzle.Jeu
 			m_state = PU_GAME_GRILLE_STATE.INTRO;
 			m_stateIntro = PU_GAME_GRILLE_STATE_INTRO.INIT;
 			m_stateGame = PU_GAME_GRILLE_STATE_GAME.NONE;
-			m_yRef = 650.0f;
+			m_yRef = (int)PU_GAME_GRILLE.Y_START;
 			m_lignesNb = 0;
 			m_lignesActivesNb = 0;
 			m_curseurPos.X = 0.0f;
@@ -158,8 +158,8 @@ namespace Puzzle.Jeu
 
 			// A lightning is forced onto a new row once a minute (3600 frames at 60 fps) if the
 			// tier allows them at all. -1 turns the timer off.
-			if(m_paliers.m_palier.palPourcentTypeBrique[(int)PU_GAME_BRIQUE_TYPE.POWER_MIN] > 0.0f)
-				m_timerEclair = 60*60;	// "Y'a les éclairs mon capitaine !" (1mn)
+			if(m_paliers.m_palier.palPourcentTypeBrique[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR] > 0.0f)
+				m_timerEclair = (int)PU_GAME_GRILLE.ECLAIR_TIMER;	// "Y'a les éclairs mon capitaine !" (1mn)
 			else
 				m_timerEclair = -1;		// Pas d'éclair possible
 
@@ -195,13 +195,13 @@ namespace Puzzle.Jeu
 				// the row from /2 and the column from %2. This needs at least 4 rows, since rows
 				// lignesNb-3 and lignesNb-2 are used.
 				int iRandom = CLASS_TOOLS.m_random.Next(PU_GAME_BRIQUE_TYPE_MOITIE_NB);
-				m_grille[iRandom / 2,iRandom % 2].m_type = PU_GAME_BRIQUE_TYPE.POWER_MIN;
+				m_grille[iRandom / 2,iRandom % 2].m_type = PU_GAME_BRIQUE_TYPE.P_ECLAIR;
 				iRandom = CLASS_TOOLS.m_random.Next(PU_GAME_BRIQUE_TYPE_MOITIE_NB);
-				m_grille[iRandom / 2,(PU_GAME_GRILLE_COLUMN_NB - 2) + (iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.POWER_MIN;
+				m_grille[iRandom / 2,(PU_GAME_GRILLE_COLUMN_NB - 2) + (iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.P_ECLAIR;
 				iRandom = CLASS_TOOLS.m_random.Next(PU_GAME_BRIQUE_TYPE_MOITIE_NB);
-				m_grille[((int)m_lignesNb - 3) + (iRandom / 2),(iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.POWER_MIN;
+				m_grille[((int)m_lignesNb - 3) + (iRandom / 2),(iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.P_ECLAIR;
 				iRandom = CLASS_TOOLS.m_random.Next(PU_GAME_BRIQUE_TYPE_MOITIE_NB);
-				m_grille[((int)m_lignesNb - 3) + (iRandom / 2),(PU_GAME_GRILLE_COLUMN_NB - 2) + (iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.POWER_MIN;
+				m_grille[((int)m_lignesNb - 3) + (iRandom / 2),(PU_GAME_GRILLE_COLUMN_NB - 2) + (iRandom % 2)].m_type = PU_GAME_BRIQUE_TYPE.P_ECLAIR;
 			}
 
 			// Activation des lignes
@@ -212,7 +212,7 @@ namespace Puzzle.Jeu
 			}
 			// m_yRef is the screen Y of row 0. Active rows fill up to the line at 650, so row 0
 			// sits (active rows - 1) bricks above it.
-			m_yRef = 650.0f - (PU_GAME_BRIQUE_DIM * (m_lignesActivesNb - 1));
+			m_yRef = (int)PU_GAME_GRILLE.Y_START - (PU_GAME_BRIQUE_DIM * (m_lignesActivesNb - 1));
 
 			m_curseurPos.X = 0.0f;
 			m_curseurPos.Y = 0.0f;
@@ -308,7 +308,7 @@ namespace Puzzle.Jeu
 				if(m_timerEclair == 0)
 				{
 					lEclairColonne = CLASS_TOOLS.m_random.Next() % PU_GAME_GRILLE_COLUMN_NB;
-					m_timerEclair = 60*60; // 1mn
+					m_timerEclair = (int)PU_GAME_GRILLE.ECLAIR_TIMER; // 1mn
 				}
 
 				// Parcours de la ligne
@@ -317,7 +317,7 @@ namespace Puzzle.Jeu
 					// Création d'un eclair
 					if(lEclairColonne == i)
 					{
-						m_grille[_ligne,i].CPUGABrique_CreateBrique(i,_ligne,PU_GAME_BRIQUE_TYPE.POWER_MIN);
+						m_grille[_ligne,i].CPUGABrique_CreateBrique(i,_ligne,PU_GAME_BRIQUE_TYPE.P_ECLAIR);
 					}
 					// Création d'une brique du type donné par les paliers 
 					else
@@ -332,10 +332,10 @@ namespace Puzzle.Jeu
 							{
 								m_grille[_ligne,i].CPUGABrique_CreateBrique(i,_ligne,(PU_GAME_BRIQUE_TYPE)j);
 								// Si c'est un eclair
-								if((PU_GAME_BRIQUE_TYPE)j == PU_GAME_BRIQUE_TYPE.POWER_MIN && m_timerEclair != -1)
+								if((PU_GAME_BRIQUE_TYPE)j == PU_GAME_BRIQUE_TYPE.P_ECLAIR && m_timerEclair != -1)
 								{
 									// Reset du timer
-									m_timerEclair = 60*60;
+									m_timerEclair = (int)PU_GAME_GRILLE.ECLAIR_TIMER;
 									Console.Write("DERNIER ECLAIR : " + DateTime.Now.ToString() + "\n");
 								}
 								break;
@@ -627,7 +627,7 @@ namespace Puzzle.Jeu
 				m_yRef -= m_vitesse;
 
 			// La place est libre en bas, une ligne arrive
-			if((650.0f - m_yRef) > (m_lignesActivesNb * PU_GAME_BRIQUE_DIM))
+			if(((int)PU_GAME_GRILLE.Y_START - m_yRef) > (m_lignesActivesNb * PU_GAME_BRIQUE_DIM))
 			{
 				if(CPUGAGrille_LigneCreate(m_lignesNb))
 				{
@@ -780,7 +780,7 @@ namespace Puzzle.Jeu
 					{
 						// Only colour bricks and the power range can match. Bonus bricks are never
 						// matched directly and are collected only next to a colour match.
-						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.POWER_MAX)))
 						{
 							PU_GAME_BRIQUE_TYPE lTypeRef = m_grille[i,j].m_type;
 							if(((m_grille[i,j + 1].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0) && (m_grille[i,j + 1].m_type == lTypeRef) &&
@@ -805,7 +805,7 @@ namespace Puzzle.Jeu
 				{
 					if((m_grille[i,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0)
 					{
-						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+						if((m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[i,j].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[i,j].m_type <= PU_GAME_BRIQUE_TYPE.POWER_MAX)))
 						{
 							PU_GAME_BRIQUE_TYPE lTypeRef = m_grille[i,j].m_type;
 							if(((m_grille[i + 1,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_ACTIVE) != 0) && (m_grille[i + 1,j].m_type == lTypeRef) &&
@@ -862,7 +862,7 @@ namespace Puzzle.Jeu
 		{
 			int lReturn = 0;
 			if(((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) != 0) && ((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS) == 0) &&
-				(m_grille[_ligne,_colonne].m_type == PU_GAME_BRIQUE_TYPE.POWER_MIN))
+				(m_grille[_ligne,_colonne].m_type == PU_GAME_BRIQUE_TYPE.P_ECLAIR))
 			{
 				// La brique est désormais prise en compte
 				m_grille[_ligne,_colonne].m_stateFlg |= CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS;
@@ -882,7 +882,7 @@ namespace Puzzle.Jeu
 								// Another lightning brick already matched for this pass is left
 								// alone, so its own call still fires, rather than being swallowed
 								// into this one's count.
-								if(m_grille[i,j].m_type != PU_GAME_BRIQUE_TYPE.POWER_MIN || ((m_grille[i,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) == 0))
+								if(m_grille[i,j].m_type != PU_GAME_BRIQUE_TYPE.P_ECLAIR || ((m_grille[i,j].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) == 0))
 								{
 									lReturn++;
 									m_grille[i,j].m_stateFlg |= CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS;
@@ -915,9 +915,9 @@ namespace Puzzle.Jeu
 			if(((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_TRAITEMENT) != 0) && ((m_grille[_ligne,_colonne].m_stateFlg & CPUGABrique.PU_GAME_BRIQUE_FLAG_DISP_RECURS) == 0) &&
 				(m_grille[_ligne,_colonne].m_type == _type))
 			{
-				// Only colour bricks up to NORMAL_MAX and the power range from POWER_MIN to P_TIMER
+				// Only colour bricks up to NORMAL_MAX and the power range from POWER_MIN to POWER_MAX
 				// spread. Any other type returns 0 and stops the fill.
-				if((m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.P_TIMER)))
+				if((m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX) || ((m_grille[_ligne,_colonne].m_type >= PU_GAME_BRIQUE_TYPE.POWER_MIN) && (m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.POWER_MAX)))
 				{
 					bool lDetectComboEmplacement;
 					if(m_grille[_ligne,_colonne].m_type <= PU_GAME_BRIQUE_TYPE.NORMAL_MAX)
@@ -942,7 +942,7 @@ namespace Puzzle.Jeu
 							// Lightning adds 1 in slot 5 (bit 40) and time stop adds 1 in slot 6
 							// (bit 48). The caller reads both by shifting right by 40, so time
 							// stop ends up in bits 8-15 of that shifted value.
-							case PU_GAME_BRIQUE_TYPE.POWER_MIN	: lReturn = 1L << (PU_GAME_GRILLE_COMBINE_BIT_NB * 5);
+							case PU_GAME_BRIQUE_TYPE.P_ECLAIR	: lReturn = 1L << (PU_GAME_GRILLE_COMBINE_BIT_NB * 5);
 								break;
 							case PU_GAME_BRIQUE_TYPE.P_TIMER	: lReturn = 1L << (PU_GAME_GRILLE_COMBINE_BIT_NB * 6);
 								if(_ligne < _ligneMin)
@@ -1167,19 +1167,19 @@ namespace Puzzle.Jeu
 						case 2	:
 						case 3	: lScore = 0;
 							break;
-						case 4	: lScore = 10;
+						case 4	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_04;
 							break;
-						case 5	: lScore = 20;
+						case 5	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_05;
 							break;
-						case 6	: lScore = 30;
+						case 6	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_06;
 							break;
-						case 7	: lScore = 50;
+						case 7	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_07;
 							break;
-						case 8	: lScore = 200;
+						case 8	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_08;
 							break;
-						case 9	: lScore = 500;
+						case 9	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_09;
 							break;
-						default	: lScore = 2000;
+						default	: lScore = (int)PU_GAME_GRILLE_SCORE.BRIQUE_10;
 							break;
 					}
 					m_scoreCombo += lScore;
@@ -1207,10 +1207,10 @@ namespace Puzzle.Jeu
 					lBonusGold = (int)((lCombo & 0xFF0000L) >> 16);
 					lBonusDiamond = (int)((lCombo & 0xFF000000L) >> 24);
 					lBonusTreasure = (int)((lCombo & 0xFF00000000L) >> 32);
-					lBonus += lBonusSilver * 50;
-					lBonus += lBonusGold * 100;
-					lBonus += lBonusDiamond * 500;
-					lBonus += lBonusTreasure * 1000;
+					lBonus += lBonusSilver * (int)PU_GAME_GRILLE_SCORE.BONUS_SILVER;
+					lBonus += lBonusGold * (int)PU_GAME_GRILLE_SCORE.BONUS_GOLD;
+					lBonus += lBonusDiamond * (int)PU_GAME_GRILLE_SCORE.BONUS_DIAMOND;
+					lBonus += lBonusTreasure * (int)PU_GAME_GRILLE_SCORE.BONUS_TREASURE;
 					m_scoreCombo += lBonus;
 
 					// Only on the first step of a chain (m_comboNb == 0): a second combo that
@@ -1505,7 +1505,7 @@ namespace Puzzle.Jeu
 				if(m_lignesActivesNb == 0)
 				{
 					// Bonus de grille vide
-					m_score += 10000;
+					m_score += (int)PU_GAME_GRILLE_SCORE.CLEAR;
 					// Particule de texte "+Bonus !"
 					CLASS_GEN lGen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_CLEAR_BONUS);
 					lGen.Ark_GenSetCoordXY(672,360);
@@ -1547,8 +1547,8 @@ namespace Puzzle.Jeu
 				}
 				
 				// Recalcul des pourcentages des éclairs
-				if(m_paliers.m_palier.palPourcentTypeBrique[(int)PU_GAME_BRIQUE_TYPE.POWER_MIN] > 0.0f)
-					m_timerEclair = 60*60;	// 1mn
+				if(m_paliers.m_palier.palPourcentTypeBrique[(int)PU_GAME_BRIQUE_TYPE.P_ECLAIR] > 0.0f)
+					m_timerEclair = (int)PU_GAME_GRILLE.ECLAIR_TIMER;	// 1mn
 				else
 					m_timerEclair = -1;		// Pas d'éclair possible
 
@@ -1741,7 +1741,7 @@ namespace Puzzle.Jeu
 					CLASS_SOUND.Ark_SndPlaySound("SFX_GA_win");
 					// The end-state wait is set on the frame the state changes, then counted down
 					// by ProcessWin/ProcessLose.
-					m_timer = 10 * 30;
+					m_timer = (int)PU_GAME_GRILLE.WIN_TIMER;
 					break;
 				case PU_GAME_GRILLE_STATE.LOSE :
 					m_chat.CPUGAChat_ChangeState(PU_GAME_CHAT_STATE.LOSE);
@@ -1750,7 +1750,7 @@ namespace Puzzle.Jeu
 					lGen.Ark_GenSetCoordXY(672,360);
 
 					CLASS_SOUND.Ark_SndPlaySound("SFX_GA_lose");
-					m_timer = 11 * 30;
+					m_timer = (int)PU_GAME_GRILLE.LOSE_TIMER;
 					break;
 			}
 

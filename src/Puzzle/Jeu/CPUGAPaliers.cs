@@ -60,7 +60,7 @@ namespace Puzzle.Jeu
         public float m_pourcentStep
         {
             // The share of progress for one stage. With 4 stages it is 0.25.
-            get { return 1.0f / (float)m_paliersNb; }
+            get { return 1.0f / m_paliersNb; }
         }
         //============================================================================
         /**
@@ -99,10 +99,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 22.50f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 22.50f);
             // This stage adds 10 for bonus bricks on top of 4 × 22.5, for a total of 100.
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 10.0f);
             // Flags the bonus brick as new to the player on this stage only. The flag is stored
             // per stage.
-            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, true);
+            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, true);
 
             //------------------------------------------------------- La "G"
             paliers.CPUGAPaliers_SetPalier(2, 0.01f, 1250);
@@ -110,7 +110,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_JAUNE, 22.50f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 22.50f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 22.50f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 5.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, true);
 
@@ -121,7 +121,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 21.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 21.0f);
             // 4 × 21 + 8 + 8 gives a total of 100.
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
 
             //------------------------------------------------------- Fin de la methode.
@@ -145,7 +145,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
 
             //------------------------------------------------------- La "P"
@@ -154,9 +154,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 15.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 15.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_GOLD, 15.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.POWER_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 5.0f);
 
             //------------------------------------------------------- La "U"
             paliers.CPUGAPaliers_SetPalier(2, 0.02f, 5000, 4);
@@ -164,9 +164,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.POWER_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 5.0f);
             
             //------------------------------------------------------- La "PU"
             paliers.CPUGAPaliers_SetPalier(3, 0.02f, 7000);
@@ -174,9 +174,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
 
             //------------------------------------------------------- La "RU"
             paliers.CPUGAPaliers_SetPalier(4, 0.01f, 8500);
@@ -184,10 +184,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 9.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 9.0f);
             // Flags the diamond brick as new on stage 4 only.
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_DIAMOND, true);
             //------------------------------------------------------- La "RUSH TIME"
@@ -196,10 +196,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_SILVER, 10.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_GOLD, 10.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 10.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
 
             //------------------------------------------------------- Fin de la methode.
             paliers.CPUGAPaliers_Init();
@@ -221,10 +221,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_GOLD, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.POWER_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 5.0f);
 
             //------------------------------------------------------- + power bricks
             paliers.CPUGAPaliers_SetPalier(1, 0.02f, 7000, 5);
@@ -232,10 +232,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_GOLD, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
 
             //------------------------------------------------------- +bonus 
             paliers.CPUGAPaliers_SetPalier(2, 0.02f, 8000);
@@ -243,11 +243,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_TREASURE, 2.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
             // Flags the treasure brick as new on stage 2.
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_TREASURE, true);
 
@@ -257,11 +257,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_TREASURE, 3.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 8.0f);
 
             //------------------------------------------------------- panic time !
             paliers.CPUGAPaliers_SetPalier(4, 0.02f, 20000);
@@ -269,11 +269,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_TREASURE, 4.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 9.0f);
 
             //------------------------------------------------------- Fin de la methode.
             paliers.CPUGAPaliers_Init();
@@ -297,9 +297,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_GOLD, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.POWER_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 5.0f);
 
             //------------------------------------------------------- + virgules
             paliers.CPUGAPaliers_SetPalier(1, 0.01f, 6000);
@@ -308,9 +308,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_GOLD, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_TIMER, 5.0f);
             // Flags the timer brick as new on stage 1.
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_TIMER, true);
@@ -322,9 +322,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 7.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_TIMER, 7.0f);
 
             //------------------------------------------------------- + power bricks
@@ -334,9 +334,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
 
             //------------------------------------------------------- Tremblement de terre !
@@ -346,9 +346,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 9.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_TIMER, 9.0f);
 
             //------------------------------------------------------- + de power bricks
@@ -358,9 +358,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_SILVER, 10.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_GOLD, 10.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_TIMER, 10.0f);
 
             //------------------------------------------------------- + de bonus
@@ -370,9 +370,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 11.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_SILVER, 11.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_GOLD, 11.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.POWER_MIN, 11.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 11.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_TIMER, 11.0f);
 
             //------------------------------------------------------- Fin de la methode.
@@ -396,11 +396,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 4.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_SILVER, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_GOLD, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.B_TREASURE, 4.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.POWER_MIN, 4.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(0, PU_GAME_BRIQUE_TYPE.P_TIMER, 4.0f);
 
             //------------------------------------------------------- toutes couleurs + bonus lent
@@ -410,11 +410,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_GOLD, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_TREASURE, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.POWER_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.P_TIMER, 5.0f);
 
             //------------------------------------------------------- + bonus lent
@@ -424,11 +424,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_TREASURE, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.P_TIMER, 6.0f);
 
             //------------------------------------------------------- + power bricks
@@ -438,11 +438,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_TREASURE, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_TIMER, 7.0f);
 
             //------------------------------------------------------- FEVER TIME !
@@ -452,11 +452,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_TREASURE, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
 
             //------------------------------------------------------- + power bricks et timer
@@ -466,11 +466,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_SILVER, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_GOLD, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_TREASURE, 7.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.POWER_MIN, 9.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 9.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_TIMER, 9.0f);
 
             //------------------------------------------------------- + power bricks et timer
@@ -480,11 +480,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_SILVER, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_GOLD, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 7.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_TREASURE, 7.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_TIMER, 10.0f);
 
 
@@ -495,11 +495,11 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_ROSE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VERTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_SILVER, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_TREASURE, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.POWER_MIN, 11.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 11.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.P_TIMER, 11.0f);
 
             //------------------------------------------------------- Fin de la methode.
@@ -530,8 +530,8 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
             // The bonus brick appears here and is flagged as new on this same stage.
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 10.0f);
-            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, true);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 10.0f);
+            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, true);
 
             //------------------------------------------------------- + de bonus 
             paliers.CPUGAPaliers_SetPalier(2, 0.01f, 2000);
@@ -539,7 +539,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, true);
 
@@ -549,10 +549,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
-            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, true);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
+            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, true);
 
             //------------------------------------------------------- + de power bricks
             paliers.CPUGAPaliers_SetPalier(4, 0.02f, 7000);
@@ -560,9 +560,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
 
             //------------------------------------------------------- + de power bricks
             paliers.CPUGAPaliers_SetPalier(5, 0.01f, 6000);
@@ -570,10 +570,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_SILVER, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_GOLD, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, true);
 
             //------------------------------------------------------- + de power bricks
@@ -582,10 +582,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_SILVER, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_GOLD, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
 
             //------------------------------------------------------- + de bonus
             paliers.CPUGAPaliers_SetPalier(7, 0.01f, 5000);
@@ -598,7 +598,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_GOLD, 3.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 3.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, true);
 
             //------------------------------------------------------- + de power bricks
@@ -610,7 +610,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.B_GOLD, 3.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 3.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.POWER_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_TIMER, true);
 
@@ -623,7 +623,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.B_TREASURE, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.POWER_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
             // Flags the treasure brick as new on the last stage, which repeats once the stages are
             // exhausted.
@@ -657,8 +657,8 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 10.0f);
-            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.BONUS_MIN, true);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, 10.0f);
+            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(1, PU_GAME_BRIQUE_TYPE.B_SILVER, true);
 
             //------------------------------------------------------- + de bonus 
             paliers.CPUGAPaliers_SetPalier(2, 0.01f, 300);
@@ -666,7 +666,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(2, PU_GAME_BRIQUE_TYPE.B_GOLD, true);
 
@@ -676,10 +676,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
-            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(3, PU_GAME_BRIQUE_TYPE.POWER_MIN, true);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
+            paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(3, PU_GAME_BRIQUE_TYPE.P_ECLAIR, true);
 
             //------------------------------------------------------- + de power bricks
             paliers.CPUGAPaliers_SetPalier(4, 0.02f, 3000);
@@ -687,9 +687,9 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 5.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_SILVER, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.B_GOLD, 8.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(4, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
 
             //------------------------------------------------------- + de power bricks
             paliers.CPUGAPaliers_SetPalier(5, 0.01f, 6000);
@@ -697,10 +697,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_SILVER, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_GOLD, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.POWER_MIN, 7.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(5, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 7.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(5, PU_GAME_BRIQUE_TYPE.B_DIAMOND, true);
 
             //------------------------------------------------------- + de power bricks
@@ -709,10 +709,10 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_JAUNE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_ROSE, 25.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.N_VERTE, 25.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.BONUS_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_SILVER, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_GOLD, 4.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 6.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.POWER_MIN, 10.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(6, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 10.0f);
 
             //------------------------------------------------------- + de bonus
             paliers.CPUGAPaliers_SetPalier(7, 0.01f, 5000);
@@ -723,7 +723,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_GOLD, 3.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 3.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.POWER_MIN, 6.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(7, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 6.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(7, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, true);
 
             //------------------------------------------------------- + de power bricks
@@ -735,7 +735,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.B_GOLD, 3.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 3.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.POWER_MIN, 2.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 2.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(8, PU_GAME_BRIQUE_TYPE.P_TIMER, true);
 
@@ -748,7 +748,7 @@ namespace Puzzle.Jeu
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.N_VIOLETTE, 20.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.B_DIAMOND, 5.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.B_TREASURE, 5.0f);
-            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.POWER_MIN, 8.0f);
+            paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.P_ECLAIR, 8.0f);
             paliers.CPUGAPaliers_SetPalierPourcentTypeBrique(9, PU_GAME_BRIQUE_TYPE.P_TIMER, 8.0f);
             paliers.CPUGAPaliers_SetPalierNewItemOnTypeBrique(9, PU_GAME_BRIQUE_TYPE.B_TREASURE, true);
 
