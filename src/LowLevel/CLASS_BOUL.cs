@@ -105,8 +105,7 @@ namespace LowLevel
         /// <summary>
         /// Re-arms this particle for generator _generateur at (_coordX, _coordY), heading along
         /// _angle in degrees. For each field, a bit of m_genRndMaskOnce selects the shared static
-        /// random value (the m_boulRnd*Cur fields) over a fresh draw: 0x1 life, 0x2 X, 0x4 Y, 0x8
-        /// angle, 0x10 speed, 0x20 scale, 0x40 alpha, 0x80 frame.
+        /// random value (the m_boulRnd*Cur fields) over a fresh draw, as MSK_RANDOM names the bits.
         /// </summary>
         public short Ark_BoulCreate(CLASS_GEN _generateur, float _coordX, float _coordY, float _angle, short _idx, short _numBoulCreate)
         {
@@ -129,7 +128,7 @@ namespace LowLevel
             }
             this.m_boulGen = _generateur;
             this.m_boulIdx = _idx;
-            if ((_generateur.m_genRndMaskOnce & 0x1) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.LIFE) != 0)
             {
                 this.m_boulLife = this.m_boulGen.m_genBoulLife + CLASS_BOUL.m_boulRndBoulLifeCur;
             }
@@ -145,7 +144,7 @@ namespace LowLevel
 
             if (_generateur.m_genRndFrame > 0)
             {
-                if ((_generateur.m_genRndMaskOnce & 0x80) != 0)
+                if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.FRAME) != 0)
                 {
                     l_valInt16 = CLASS_BOUL.m_boulRndFrameCur;
                 }
@@ -197,7 +196,7 @@ namespace LowLevel
             {
                 this.m_boulFrmLoop = (short)(this.m_boulGph.m_gphFrmNb - 1);
             }
-            this.m_boulGph.m_gphFrmCur = (short)this.m_boulFrmCur;
+            this.m_boulGph.m_gphFrmCur = this.m_boulFrmCur;
 
             this.m_boulAnmSpeed = (short)this.m_boulGen.m_genAnmSpeed;
             this.m_boulAnmSpeedCur = (short)this.m_boulGen.m_genAnmSpeedCur;
@@ -209,7 +208,7 @@ namespace LowLevel
             // minimum, a falling one starts from the maximum.
             if (_generateur.m_genSpeedInc >= 0)
             {
-                if ((_generateur.m_genRndMaskOnce & 0x10) != 0)
+                if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.SPEED) != 0)
                 {
                     this.m_boulGph.m_gphSpeed = _generateur.m_genSpeedMin + CLASS_BOUL.m_boulRndSpeedCur;
                 }
@@ -220,7 +219,7 @@ namespace LowLevel
             }
             else
             {
-                if ((_generateur.m_genRndMaskOnce & 0x10) != 0)
+                if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.SPEED) != 0)
                 {
                     this.m_boulGph.m_gphSpeed = _generateur.m_genSpeedMax + CLASS_BOUL.m_boulRndSpeedCur;
                 }
@@ -238,7 +237,7 @@ namespace LowLevel
             {
                 l_valInt16 = _generateur.m_genAlphaMax;
             }
-            if ((_generateur.m_genRndMaskOnce & 0x40) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.ALPHA) != 0)
             {
                 l_valInt16 += CLASS_BOUL.m_boulRndAlphaCur;
                 if (l_valInt16 > 0xff)
@@ -257,7 +256,7 @@ namespace LowLevel
                 this.m_boulGph.m_gphRGBAHexa |= (UInt32)(l_valInt16 & 0xff);
             }
 
-            if ((_generateur.m_genRndMaskOnce & 0x20) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.SCALE) != 0)
             {
                 l_valFinal = CLASS_BOUL.m_boulRndScaleCur;
             }
@@ -279,7 +278,7 @@ namespace LowLevel
             }
             this.m_boulGph.m_gphScaleY = l_valFloat + l_valFinal;
 
-            if ((_generateur.m_genRndMaskOnce & 0x2) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.COORDX) != 0)
             {
                 this.m_boulGph.m_gphX = _coordX + CLASS_BOUL.m_boulRndCoordXCur;
             }
@@ -291,7 +290,7 @@ namespace LowLevel
                 this.m_boulGph.m_gphX = _coordX + ((CLASS_TOOLS.m_random.Next(-128, 128) * _generateur.m_genRndCoordX) / 256f);
             }
 
-            if ((_generateur.m_genRndMaskOnce & 0x4) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.COORDY) != 0)
             {
                 this.m_boulGph.m_gphY = _coordY + CLASS_BOUL.m_boulRndCoordYCur;
             }
@@ -300,7 +299,7 @@ namespace LowLevel
                 this.m_boulGph.m_gphY = _coordY + ((CLASS_TOOLS.m_random.Next(-128, 128) * _generateur.m_genRndCoordY) / 256f);
             }
 
-            if ((_generateur.m_genRndMaskOnce & 0x8) != 0)
+            if ((_generateur.m_genRndMaskOnce & (short)MSK_RANDOM.ANGLE) != 0)
             {
                 l_valRad = CLASS_BOUL.m_boulRndAngleCur;
             }
@@ -434,7 +433,7 @@ namespace LowLevel
                     this.m_boulFrmCur = this.m_boulFrmLoop;
                 }
             }
-            this.m_boulGph.m_gphFrmCur = (short)this.m_boulFrmCur;
+            this.m_boulGph.m_gphFrmCur = this.m_boulFrmCur;
         }
 
         /// <summary>
@@ -525,34 +524,31 @@ namespace LowLevel
                     }
                 }
 
-                short l_valInt16;
-                short l_valInt1602;
-                short l_valInt1601 = (short)(this.m_boulGph.m_gphRGBAHexa & 0xff);
-                int l_valInt;
+                short l_posX;
+                short l_posY;
+                short l_alpha = (short)(this.m_boulGph.m_gphRGBAHexa & 0xff);
                 // The fade-out works the same way: it starts when the current alpha divided by the
                 // step is at least the remaining life, so the alpha hits 0 about when the life
                 // ends.
-                if (this.m_boulFadeOut > 0 && ((l_valInt1601 / this.m_boulFadeOut) >= this.m_boulLife))
+                if (this.m_boulFadeOut > 0 && ((l_alpha / this.m_boulFadeOut) >= this.m_boulLife))
                 {
-                    l_valInt = (int)(float)(this.m_boulFadeOut);
-                    l_valInt1601 -= (short)l_valInt;
-                    if (l_valInt1601 < 0)
+                    l_alpha -= this.m_boulFadeOut;
+                    if (l_alpha < 0)
                     {
-                        l_valInt1601 = 0;
+                        l_alpha = 0;
                     }
-                    this.m_boulGph.m_gphRGBAHexa = (UInt32)((this.m_boulGph.m_gphRGBAHexa & 0xffffff00) + l_valInt1601);
+                    this.m_boulGph.m_gphRGBAHexa = (UInt32)((this.m_boulGph.m_gphRGBAHexa & 0xffffff00) + l_alpha);
                 }
                 else
                 {
-                    if (l_valInt1601 < this.m_boulGen.m_genAlphaMax)
+                    if (l_alpha < this.m_boulGen.m_genAlphaMax)
                     {
-                        l_valInt = (int)(float)this.m_boulFadeIn;
-                        l_valInt1601 += (short)l_valInt;
-                        if (l_valInt1601 > this.m_boulGen.m_genAlphaMax)
+                        l_alpha += this.m_boulFadeIn;
+                        if (l_alpha > this.m_boulGen.m_genAlphaMax)
                         {
-                            l_valInt1601 = this.m_boulGen.m_genAlphaMax;
+                            l_alpha = this.m_boulGen.m_genAlphaMax;
                         }
-                        this.m_boulGph.m_gphRGBAHexa = (UInt32)((this.m_boulGph.m_gphRGBAHexa & 0xffffff00) + l_valInt1601);
+                        this.m_boulGph.m_gphRGBAHexa = (UInt32)((this.m_boulGph.m_gphRGBAHexa & 0xffffff00) + l_alpha);
                     }
                 }
                 
@@ -562,9 +558,9 @@ namespace LowLevel
                     Ark_BoulPlayAnim(1);
                 }
 
-                // Flag 0x800 points the sprite along its current heading. Without it, the sprite
+                // ORIENT points the sprite along its current heading. Without it, the sprite
                 // keeps spinning by a fixed amount each frame.
-                if ((this.m_boulFlg & 0x800) != 0)
+                if ((this.m_boulFlg & (UInt32)FLG_GEN.ORIENT) != 0)
                 {
                     this.m_boulGph.m_gphRotation = MathHelper.ToDegrees((float)Math.Atan2(-this.m_boulGph.m_gphVectY, this.m_boulGph.m_gphVectX));
                 }
@@ -572,8 +568,8 @@ namespace LowLevel
                 {
                     this.m_boulGph.m_gphRotation += this.m_boulGen.m_genBoulRotate;
                 }
-                l_valInt16 = (short)this.m_boulGph.m_gphX;
-                l_valInt1602 = (short)this.m_boulGph.m_gphY;
+                l_posX = (short)this.m_boulGph.m_gphX;
+                l_posY = (short)this.m_boulGph.m_gphY;
                 // The death callback and the end sub-generator fire only here. A particle that
                 // leaves the screen gets the end sub-generator but not callback(1).
                 if ((this.m_boulLife == 0) || ((this.m_boulGph.m_gphRGBAHexa & 0xff) < 1))
@@ -589,7 +585,7 @@ namespace LowLevel
                     Ark_BoulEnd();
                     return;
                 }
-                if (((l_valInt1602 > this.m_boulGen.m_genScrLimitDown) || (l_valInt1602 < this.m_boulGen.m_genScrLimitUp)) || ((l_valInt16 < this.m_boulGen.m_genScrLimitLeft) || (l_valInt16 > this.m_boulGen.m_genScrLimitRight)))
+                if (((l_posY > this.m_boulGen.m_genScrLimitDown) || (l_posY < this.m_boulGen.m_genScrLimitUp)) || ((l_posX < this.m_boulGen.m_genScrLimitLeft) || (l_posX > this.m_boulGen.m_genScrLimitRight)))
                 {
                     if (this.m_boulGen.m_genRef.m_genRecEndIdx >= 0)
                     {
