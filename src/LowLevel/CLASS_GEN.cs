@@ -474,8 +474,8 @@ namespace LowLevel
             CLASS_BOUL.m_boulRndAlphaCur = (short)(m_genRndAlpha * CLASS_TOOLS.m_random.NextDouble());
             // Next(-128, 128) / 256 gives a factor in [-0.5, 0.5), so the spread is centred: with
             // m_genRndCoordX = 40 the offset falls in [-20, 20).
-            CLASS_BOUL.m_boulRndCoordXCur = (float)(m_genRndCoordX * CLASS_TOOLS.m_random.Next(-128, 128) / 256.0f);
-            CLASS_BOUL.m_boulRndCoordYCur = (float)(m_genRndCoordY * CLASS_TOOLS.m_random.Next(-128, 128) / 256.0f);
+            CLASS_BOUL.m_boulRndCoordXCur = m_genRndCoordX * CLASS_TOOLS.m_random.Next(-128, 128) / 256.0f;
+            CLASS_BOUL.m_boulRndCoordYCur = m_genRndCoordY * CLASS_TOOLS.m_random.Next(-128, 128) / 256.0f;
             CLASS_BOUL.m_boulRndSpeedCur = (float)(m_genRndSpeed * CLASS_TOOLS.m_random.NextDouble());
             CLASS_BOUL.m_boulRndScaleCur = (float)(m_genRndScale * CLASS_TOOLS.m_random.NextDouble());
             CLASS_BOUL.m_boulRndAngleCur = (float)(m_genRndAngle * CLASS_TOOLS.m_random.NextDouble());

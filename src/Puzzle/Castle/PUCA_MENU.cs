@@ -123,8 +123,8 @@ namespace Puzzle.Castle
 
             // The background uses its whole texture as a single frame.
             m_sprBackground.Ark_SprRecalcAnim(m_sprBackground.m_texWidth, m_sprBackground.m_texHeight);
-            m_sprBackground.m_sprX = (float)(((float)1280.0D) / 2.0D);
-            m_sprBackground.m_sprY = (float)(720.0D / 2.0D);
+            m_sprBackground.m_sprX = 1280.0F / 2.0F;
+            m_sprBackground.m_sprY = 720.0F / 2.0F;
             // Z 999 is the farthest layer; slots sit at 600 and their overlays one step nearer at
             // 599.
             m_sprBackground.m_sprZ = 999.0F;
@@ -174,8 +174,8 @@ namespace Puzzle.Castle
                                              ((GamePuzzle)Game).Content,
                                              ((GamePuzzle)Game).m_spriteBatch);
 
-            m_sprMenuChoix[3].m_sprX = (float)848.0D;
-            m_sprMenuChoix[3].m_sprY = (float)413.0D;
+            m_sprMenuChoix[3].m_sprX = 848;
+            m_sprMenuChoix[3].m_sprY = 413;
             m_sprMenuChoix[3].m_sprZ = 600.0F;
             m_sprMenuChoix[3].m_sprFrmCur = 0;
             m_sprMenuChoix[3].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
@@ -185,9 +185,9 @@ namespace Puzzle.Castle
                                              ((GamePuzzle)Game).Content,
                                              ((GamePuzzle)Game).m_spriteBatch);
 
-            m_sprMenuChoix[4].m_sprX = (float)1052.0D;
-            m_sprMenuChoix[4].m_sprY = (float)413.0D;
-            m_sprMenuChoix[4].m_sprZ = (float)600.0D;
+            m_sprMenuChoix[4].m_sprX = 1052;
+            m_sprMenuChoix[4].m_sprY = 413;
+            m_sprMenuChoix[4].m_sprZ = 600.0F;
             m_sprMenuChoix[4].m_sprFrmCur = 0;
             m_sprMenuChoix[4].Ark_SprResetFlg(FLG_GPH.AUTOPLAY);
 
@@ -243,8 +243,8 @@ namespace Puzzle.Castle
                                                         ((GamePuzzle)Game).Content,
                                                         ((GamePuzzle)Game).m_spriteBatch);
 
-                m_sprLockDemo.m_sprX = (float)(((float)1280.0D) / 2.0D);
-                m_sprLockDemo.m_sprY = (float)600.0D;
+                m_sprLockDemo.m_sprX = 1280.0F / 2.0F;
+                m_sprLockDemo.m_sprY = 600.0F;
                 // In front of the slots and their overlays. This sprite only exists in trial mode,
                 // and Display only draws it in trial mode.
                 m_sprLockDemo.m_sprZ = 300.0F;

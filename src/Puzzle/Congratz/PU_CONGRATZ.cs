@@ -68,8 +68,8 @@ namespace Puzzle.Congratz
             }
 
             m_sprBackground.Ark_SprRecalcAnim(m_sprBackground.m_texWidth, m_sprBackground.m_texHeight);
-            m_sprBackground.m_sprX = (float)(((float)1280.0D) / 2.0D);
-            m_sprBackground.m_sprY = (float)(720.0D / 2.0D);
+            m_sprBackground.m_sprX = 1280.0F / 2.0F;
+            m_sprBackground.m_sprY = 720.0F / 2.0F;
             m_sprBackground.m_sprZ = 999.0F;
 
             // Image press A
