@@ -63,9 +63,7 @@ namespace LowLevel
         {
             // Gives back a cue that has not started, for the caller to control; PlayCue below
             // starts a cue with no handle kept.
-            Cue sound = m_sound.m_soundBank.GetCue(_name);
-
-            return sound;
+            return m_sound.m_soundBank.GetCue(_name);
         }    // Ark_SndGetSound
 
 

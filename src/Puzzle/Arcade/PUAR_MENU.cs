@@ -307,16 +307,15 @@ namespace Puzzle.Arcade
             }
 
             // Deplace le curseur sur le menu ou valider ou retour
-            // Index boutons : 0 gauche, 1 droite, 8 A, 9 B, 15 Start
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[0] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 PUARMenu_MoveMenu(-1);
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[1] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 PUARMenu_MoveMenu(1);
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[9] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.B] & GAMEPAD_STATE.PRESSED) != 0)
             {
                
                 m_menuRetour = PU_RETOUR.RETOUR;
@@ -325,8 +324,8 @@ namespace Puzzle.Arcade
             }
             // Not chained to the else-if above, so A or Start in the same frame as B overrides the
             // back request.
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0 ||
-                 (CLASS_GAMEPAD.m_gpad.m_gpadButtons[15] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0 ||
+                 (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.START] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (m_niveau > 0)
                 {

@@ -344,8 +344,7 @@ namespace Puzzle.Castle
             }
 
             // Deplace le curseur sur le menu ou valider ou retour
-            // Index boutons : 0 gauche, 1 droite, 8 A, 9 B, 15 Start
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[0] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LLEFT] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 // The live Guide value is checked on every press, so a purchase takes effect
                 // immediately.
@@ -359,7 +358,7 @@ namespace Puzzle.Castle
                     CLASS_SOUND.Ark_SndPlaySound("SFX_IN_son_negatif");
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[1] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LRIGHT] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (Guide.IsTrialMode == false)
                 {
@@ -371,7 +370,7 @@ namespace Puzzle.Castle
                     CLASS_SOUND.Ark_SndPlaySound("SFX_IN_son_negatif");
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[9] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.B] & GAMEPAD_STATE.PRESSED) != 0)
             {
 
                 m_menuRetour = PU_RETOUR.RETOUR;
@@ -380,8 +379,8 @@ namespace Puzzle.Castle
             }
             // Not chained to the else-if above, so A or Start in the same frame as B overrides the
             // back request with the game start.
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0 ||
-                 (CLASS_GAMEPAD.m_gpad.m_gpadButtons[15] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0 ||
+                 (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.START] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (Guide.IsTrialMode == false)
                 {

@@ -33,13 +33,13 @@ namespace Puzzle.Challenges
                     this.m_text = string.Format("Score {0} points", m_param);
                     break;
                 case PU_CHALLENGE_TYPE.POINTS_DEV:
-                    this.m_text = string.Format("Beat the developers");
+                    this.m_text = "Beat the developers";
                     break;
                 case PU_CHALLENGE_TYPE.CLEAR_BONUS:
-                    this.m_text = string.Format("Make a Clear Bonus");
+                    this.m_text = "Make a Clear Bonus";
                     break;
                 case PU_CHALLENGE_TYPE.DEAD_0:
-                    this.m_text = string.Format("Die with 0 points");
+                    this.m_text = "Die with 0 points";
                     break;
                 case PU_CHALLENGE_TYPE.NIVEAU_COMBO:
                     this.m_text = string.Format("End chapter {0} with only one chain reaction", m_param);

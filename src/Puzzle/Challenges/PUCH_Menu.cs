@@ -218,9 +218,9 @@ namespace Puzzle.Challenges
 
             // The action repeats while the button is held. It fires on timer values that are
             // multiples of 15, so once every 15 ticks of that timer.
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[3] & GAMEPAD_STATE.DOWN) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[3] % 15 == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LDOWN] % 15 == 0)
                 {
                     m_selection++;
                     // Moving past the last row wraps to the top and resets the scroll.
@@ -242,9 +242,9 @@ namespace Puzzle.Challenges
                     CLASS_SOUND.Ark_SndPlaySound("SFX_IN_pouc_pouc");
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[2] & GAMEPAD_STATE.DOWN) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] & GAMEPAD_STATE.DOWN) != 0)
             {
-                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[2] % 15 == 0)
+                if (CLASS_GAMEPAD.m_gpad.m_gpadButtonsPressedTimer[(int)GAMEPAD_BUTTON.LUP] % 15 == 0)
                 {
                     m_selection--;
                     if (m_selection < 0)
@@ -265,10 +265,10 @@ namespace Puzzle.Challenges
                 }
             }
 
-            // Buttons 8 and 15 both confirm and button 9 goes back; confirm is tested first, so it
+            // A and Start both confirm and B goes back; confirm is tested first, so it
             // wins when both are pressed on the same frame.
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0 ||
-                (CLASS_GAMEPAD.m_gpad.m_gpadButtons[15] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0 ||
+                (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.START] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (m_menuLocked)
                 {
@@ -280,7 +280,7 @@ namespace Puzzle.Challenges
                     CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[9] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.B] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 m_menuRetour = PU_RETOUR.RETOUR;
                 CLASS_SOUND.Ark_SndPlaySound("SFX_IN_back");

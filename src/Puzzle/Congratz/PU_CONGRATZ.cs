@@ -113,7 +113,7 @@ namespace Puzzle.Congratz
             }
 
             // Valider (index bouton 8 : A)
-            if (((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0) &&
+            if (((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0) &&
                 (m_pressA == true))
             {
                 m_congratzRetour = PU_RETOUR.RETOUR;

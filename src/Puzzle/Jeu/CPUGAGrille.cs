@@ -1097,7 +1097,7 @@ namespace Puzzle.Jeu
 				lEclairFx += (lNbEclairs - 5) * 0.2f;
 				float temp = (lNbEclairsPoints * lEclairFx) / 10.0f;
 				// Arrondi sans virgule
-				temp = (float)Math.Round((double)temp);
+				temp = (float)Math.Round(temp);
 				lNbEclairsPoints = (int)(temp * 10);
 			}
 			if(lNbEclairs > 3)

@@ -353,22 +353,22 @@ namespace Puzzle.Jeu
             // Particules de fond
             switch (m_niveau)
             {
-                case 1: gen = CLASS_PARTICULE.Ark_PartStartGenerator(30); gen.Ark_GenSetCoordXY(640, 750); break;
-                case 2: gen = CLASS_PARTICULE.Ark_PartStartGenerator(33); gen.Ark_GenSetCoordXY(640, 360); break;
-                case 3: gen = CLASS_PARTICULE.Ark_PartStartGenerator(34); gen.Ark_GenSetCoordXY(1400, 360); break;
-                case 4: gen = CLASS_PARTICULE.Ark_PartStartGenerator(35); gen.Ark_GenSetCoordXY(640, -30); break;
-                case 5: gen = CLASS_PARTICULE.Ark_PartStartGenerator(36); gen.Ark_GenSetCoordXY(640, 750); break;
+                case 1: gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE1); gen.Ark_GenSetCoordXY(640, 750); break;
+                case 2: gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE2); gen.Ark_GenSetCoordXY(640, 360); break;
+                case 3: gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE3); gen.Ark_GenSetCoordXY(1400, 360); break;
+                case 4: gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE4); gen.Ark_GenSetCoordXY(640, -30); break;
+                case 5: gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE5); gen.Ark_GenSetCoordXY(640, 750); break;
 
                 // In arcade the particle generator is kept in m_genDeco so it can be killed when
                 // the scenery changes. Story levels do not keep it.
                 case 11: case 12: case 13:
                     switch (m_BgArcadeCurrent)
                     {
-                        case 0: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(30); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
-                        case 1: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(33); m_genDeco.Ark_GenSetCoordXY(640, 360); break;
-                        case 2: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(34); m_genDeco.Ark_GenSetCoordXY(1400, 360); break;
-                        case 3: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(35); m_genDeco.Ark_GenSetCoordXY(640, -30); break;
-                        case 4: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(36); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
+                        case 0: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE1); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
+                        case 1: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE2); m_genDeco.Ark_GenSetCoordXY(640, 360); break;
+                        case 2: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE3); m_genDeco.Ark_GenSetCoordXY(1400, 360); break;
+                        case 3: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE4); m_genDeco.Ark_GenSetCoordXY(640, -30); break;
+                        case 4: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE5); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
                     }
                     break;
             }
@@ -893,11 +893,11 @@ namespace Puzzle.Jeu
                         // Particules
                         switch (m_BgArcadeCurrent)
                         {
-                            case 0: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(30); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
-                            case 1: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(33); m_genDeco.Ark_GenSetCoordXY(640, 360); break;
-                            case 2: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(34); m_genDeco.Ark_GenSetCoordXY(1400, 360); break;
-                            case 3: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(35); m_genDeco.Ark_GenSetCoordXY(640, -30); break;
-                            case 4: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator(36); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
+                            case 0: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE1); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
+                            case 1: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE2); m_genDeco.Ark_GenSetCoordXY(640, 360); break;
+                            case 2: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE3); m_genDeco.Ark_GenSetCoordXY(1400, 360); break;
+                            case 3: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE4); m_genDeco.Ark_GenSetCoordXY(640, -30); break;
+                            case 4: m_genDeco = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_ARENE5); m_genDeco.Ark_GenSetCoordXY(640, 750); break;
                         }
                     }
 
@@ -921,7 +921,7 @@ namespace Puzzle.Jeu
 
                         if (m_highScore > 0)
                         {
-                            gen = CLASS_PARTICULE.Ark_PartStartGenerator(39);
+                            gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.COMMENT_NEW_HIGHSCORE);
                             gen.Ark_GenSetCoordXY(672, 360);
 
                             CLASS_SOUND.Ark_SndPlaySound("SFX_GA_new_highscore");

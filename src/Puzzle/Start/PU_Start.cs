@@ -45,9 +45,9 @@ namespace Puzzle.Start
 
 
             CLASS_GEN gen;
-            // Starts particle generator 31 for the falling effect, placed just above the top edge
+            // Starts the title décor generator for the falling effect, placed just above the top edge
             // of the 1280x720 screen so particles enter from off-screen.
-            gen = CLASS_PARTICULE.Ark_PartStartGenerator(31);
+            gen = CLASS_PARTICULE.Ark_PartStartGenerator((int)PU_GENERATOR.DECO_TITRE);
             gen.Ark_GenSetCoordXY(640, -30);
 
 

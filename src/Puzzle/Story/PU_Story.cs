@@ -133,7 +133,7 @@ namespace Puzzle.Story
                 }
             }
 
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0 && m_pressA == true)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0 && m_pressA == true)
             {
                 // Castle screens continue into the game; the ending screen returns instead and
                 // keeps its music playing during the fade.

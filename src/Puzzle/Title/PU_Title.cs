@@ -120,8 +120,7 @@ namespace Puzzle.Title
         /////////////////////////////////////////////////////////////////////////////
         private void PUTIMenu_ProcessSelection()
         {
-            // Index boutons : 2 haut, 3 bas, 8 A, 9 B, 15 Start
-            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[2] & GAMEPAD_STATE.PRESSED) != 0)
+            if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LUP] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (m_selection > PUTI_MENU.CASTLE)
                 {
@@ -129,7 +128,7 @@ namespace Puzzle.Title
                     PUTIMenu_Select(m_selection - 1);
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[3] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.LDOWN] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 if (m_selection < PUTIMenu_Last())
                 {
@@ -137,13 +136,13 @@ namespace Puzzle.Title
                     PUTIMenu_Select(m_selection + 1);
                 }
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[9] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.B] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 m_menuRetour = PU_RETOUR.RETOUR;
                 CLASS_SOUND.Ark_SndPlaySound("SFX_IN_back");
             }
-            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[8] & GAMEPAD_STATE.PRESSED) != 0 ||
-                     (CLASS_GAMEPAD.m_gpad.m_gpadButtons[15] & GAMEPAD_STATE.PRESSED) != 0)
+            else if ((CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.A] & GAMEPAD_STATE.PRESSED) != 0 ||
+                     (CLASS_GAMEPAD.m_gpad.m_gpadButtons[(int)GAMEPAD_BUTTON.START] & GAMEPAD_STATE.PRESSED) != 0)
             {
                 CLASS_SOUND.Ark_SndPlaySound("SFX_IN_valider");
                 switch (m_selection)
