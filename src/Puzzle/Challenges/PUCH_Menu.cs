@@ -203,7 +203,7 @@ namespace Puzzle.Challenges
             // Moche
             m_text = new CLASS_FNT("font", ((GamePuzzle)this.Game).Content,
                 ((GamePuzzle)this.Game).m_spriteBatch);
-            m_text.m_fntText = string.Format("MENU CHALLENGES");
+            m_text.m_fntText = "MENU CHALLENGES";
 
             base.Initialize();
         }     // Initialize
