@@ -125,11 +125,11 @@ namespace LowLevel
         /// </summary>
         public void Ark_FntSetText(string _text)
         {
-            Vector2 vector = Vector2.Zero;
+            Vector2 size = Vector2.Zero;
             this.m_fntText = _text;
-            vector = this.m_fntFont.MeasureString(this.m_fntText);
-            this.m_fntOriginX = vector.X / 2f;
-            this.m_fntOriginY = vector.Y / 2f;
+            size = this.m_fntFont.MeasureString(this.m_fntText);
+            this.m_fntOriginX = size.X / 2f;
+            this.m_fntOriginY = size.Y / 2f;
         }
         public void Ark_FntSetAdditive(bool _additive)
         {
@@ -145,17 +145,17 @@ namespace LowLevel
         /// </summary>
         public void Ark_FntDisplay()
         {
-            Vector2 zero = Vector2.Zero;
-            Vector2 zero2 = Vector2.Zero;
-            Vector2 zero3 = Vector2.Zero;
+            Vector2 position = Vector2.Zero;
+            Vector2 origin = Vector2.Zero;
+            Vector2 scale = Vector2.Zero;
             SpriteEffects spriteEffects = SpriteEffects.None;
             // SaveStateMode.None means the blend states set below stay on the device after End.
             // Later draws that rely on other states must set them again.
             this.m_fntSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
-            zero.X = this.m_fntX;
-            zero.Y = this.m_fntY;
-            zero3.X = this.m_fntScaleX;
-            zero3.Y = this.m_fntScaleY;
+            position.X = this.m_fntX;
+            position.Y = this.m_fntY;
+            scale.X = this.m_fntScaleX;
+            scale.Y = this.m_fntScaleY;
             if ((this.m_fntFlg & FLG_GPH.FLIPH) != FLG_GPH.AUCUN)
             {
                 spriteEffects |= SpriteEffects.FlipHorizontally;
@@ -164,8 +164,8 @@ namespace LowLevel
             {
                 spriteEffects |= SpriteEffects.FlipVertically;
             }
-            zero2.X = this.m_fntOriginX;
-            zero2.Y = this.m_fntOriginY;
+            origin.X = this.m_fntOriginX;
+            origin.Y = this.m_fntOriginY;
             // Render states are set after Begin so that they override the states Begin applied for
             // AlphaBlend. Additive mode keeps the destination at full weight (One), so overlapping
             // text gets brighter instead of covering what is beneath it.
@@ -183,7 +183,7 @@ namespace LowLevel
             }
             // The layer depth has no effect on ordering within this pass, because the batch is
             // Immediate and holds a single string.
-            this.m_fntSpriteBatch.DrawString(this.m_fntFont, this.m_fntText, zero, this.m_fntRGBA, this.m_fntRotationDisplay, zero2, zero3, spriteEffects, this.m_fntZDisplay);
+            this.m_fntSpriteBatch.DrawString(this.m_fntFont, this.m_fntText, position, this.m_fntRGBA, this.m_fntRotationDisplay, origin, scale, spriteEffects, this.m_fntZDisplay);
             this.m_fntSpriteBatch.End();
         }
         private ContentManager m_fntContent;

@@ -211,15 +211,15 @@ namespace Puzzle
 		/* Fin d'un jeu : resultat sauve, puis retour au menu du mode */
 		void PU_EndGame(PU_RETOUR _retour)
 		{
-			int num = CPUCHChallenges.m_challengeNum;
+			int challengeNum = CPUCHChallenges.m_challengeNum;
 
-			if (num != -1)
+			if (challengeNum != -1)
 			{
 				CPUCHChallenges.m_challengeNum = -1;
 
 				if (_retour == PU_RETOUR.WIN)
 				{
-					CLASS_SAVE.m_saveData.m_savChallenges[num] = true;
+					CLASS_SAVE.m_saveData.m_savChallenges[challengeNum] = true;
 					CLASS_SAVE.Ark_SavSave();
 
 					if (System.Array.IndexOf(CLASS_SAVE.m_saveData.m_savChallenges, false) == -1)
@@ -228,7 +228,7 @@ namespace Puzzle
 						return;
 					}
 				}
-				PU_NewScreen(PU_STATE.CHALLENGES, new PUCH_Menu(this, num));
+				PU_NewScreen(PU_STATE.CHALLENGES, new PUCH_Menu(this, challengeNum));
 			}
 			else if (m_niveau <= 5)
 			{
