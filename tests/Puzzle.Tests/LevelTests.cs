@@ -25,8 +25,9 @@ namespace Puzzle.Tests
         {
             m_briques = Get<CPUGABrique[,]>(m_grille, "m_grille");
             m_lignes = Get<short>(m_grille, "m_lignesActivesNb");
-            // Yellow to violet in cycles of three: no line of four, no blue, no yellow
-            for (int i = 0; i < m_lignes; i++)
+            // Yellow to violet in cycles of three: no line of four, no blue, no yellow;
+            // the row waiting below the active ones too, so no line comes up with it
+            for (int i = 0; i < Get<short>(m_grille, "m_lignesNb"); i++)
             {
                 for (int j = 0; j < 9; j++)
                 {
